@@ -31,6 +31,15 @@ namespace Belsatia
         public static readonly string SE_ENEMY_HIT = "enemy_hit";
         public static readonly string SE_GET_GOLD_LEAF = "get_gold_leaf";
 
+        // リザルトのランク（RESULT_RANK_RECT_TBLの添え字）
+        public enum eRankId
+        {
+            Rank_A,
+            Rank_B,
+            Rank_C,
+            Rank_S,
+        }
+
         // OKボタンのみメッセージボックス
         public static string[] MSG_OK = new string[]{
                 "OK",

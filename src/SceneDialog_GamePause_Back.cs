@@ -42,9 +42,9 @@ namespace Belsatia
 
             state = 0x10011L;
             buttonHelp = new string[] {
-                ButtonHelpMessage.buttonHelp[(int)eButtonHelp.ButtonHelp_SE],
-                ButtonHelpMessage.buttonHelp[(int)eButtonHelp.ButtonHelp_DESIDE],
-                ButtonHelpMessage.buttonHelp[(int)eButtonHelp.ButtonHelp_CANCEL]
+                ButtonHelpMessage.buttonHelp[(int)eButtonHelpMessageId.ButtonHelpMessageId_Select],
+                ButtonHelpMessage.buttonHelp[(int)eButtonHelpMessageId.ButtonHelpMessageId_Decide],
+                ButtonHelpMessage.buttonHelp[(int)eButtonHelpMessageId.ButtonHelpMessageId_Cancel]
             };
 
             this.ButtonHelp.SetButtonHelpInfo(state, buttonHelp);
@@ -101,11 +101,11 @@ namespace Belsatia
             {
                 switch (m_selectIdx)
                 {
-                    case (short)eButtonIdx.ButtonIdx_OK:
+                    case 0:
                         Common.NextSceneTop(this.GameManagerRef, 1.5f, 0.5f);
                         break;
 
-                    case (short)eButtonIdx.ButtonIdx_CANCEL:
+                    case 1:
                     default:
                         this.ExitScreen();
                         break;

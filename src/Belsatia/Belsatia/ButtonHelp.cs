@@ -158,39 +158,39 @@ namespace Belsatia
             m_isVisible = true;
 
             m_buttonDispList.Clear();
-            if ((buttonHelpId & MenuButtonHelpConfig.SLIDE_LR) == MenuButtonHelpConfig.SLIDE_LR)
+            if ((buttonHelpId & (long)eButtonHelpImageId.ButtonHelpImageId_DPad_LR) == (long)eButtonHelpImageId.ButtonHelpImageId_DPad_LR)
             {
                 m_buttonDispList.Add(m_buttonList[(int)eButtonId.ButtonId_DPad_LR]);
             }
-            if ((buttonHelpId & MenuButtonHelpConfig.SLIDE_UD) == MenuButtonHelpConfig.SLIDE_UD)
+            if ((buttonHelpId & (long)eButtonHelpImageId.ButtonHelpImageId_DPad_UD) == (long)eButtonHelpImageId.ButtonHelpImageId_DPad_UD)
             {
                 m_buttonDispList.Add(m_buttonList[(int)eButtonId.ButtonId_DPad_UD]);
             }
-            if ((buttonHelpId & MenuButtonHelpConfig.SLIDE_UDLR) == MenuButtonHelpConfig.SLIDE_UDLR)
+            if ((buttonHelpId & (long)eButtonHelpImageId.ButtonHelpImageId_DPad_UDLR) == (long)eButtonHelpImageId.ButtonHelpImageId_DPad_UDLR)
             {
                 m_buttonDispList.Add(m_buttonList[(int)eButtonId.ButtonId_DPad_UDLR]);
             }
-            if ((buttonHelpId & MenuButtonHelpConfig.A) == MenuButtonHelpConfig.A)
+            if ((buttonHelpId & (long)eButtonHelpImageId.ButtonHelpImageId_A) == (long)eButtonHelpImageId.ButtonHelpImageId_A)
             {
                 m_buttonDispList.Add(m_buttonList[(int)eButtonId.ButtonId_A]);
             }
-            if ((buttonHelpId & MenuButtonHelpConfig.B) == MenuButtonHelpConfig.B)
+            if ((buttonHelpId & (long)eButtonHelpImageId.ButtonHelpImageId_B) == (long)eButtonHelpImageId.ButtonHelpImageId_B)
             {
                 m_buttonDispList.Add(m_buttonList[(int)eButtonId.ButtonId_B]);
             }
-            if ((buttonHelpId & MenuButtonHelpConfig.X) == MenuButtonHelpConfig.X)
+            if ((buttonHelpId & (long)eButtonHelpImageId.ButtonHelpImageId_X) == (long)eButtonHelpImageId.ButtonHelpImageId_X)
             {
                 m_buttonDispList.Add(m_buttonList[(int)eButtonId.ButtonId_X]);
             }
-            if ((buttonHelpId & MenuButtonHelpConfig.Y) == MenuButtonHelpConfig.Y)
+            if ((buttonHelpId & (long)eButtonHelpImageId.ButtonHelpImageId_Y) == (long)eButtonHelpImageId.ButtonHelpImageId_Y)
             {
                 m_buttonDispList.Add(m_buttonList[(int)eButtonId.ButtonId_Y]);
             }
-            if ((buttonHelpId & MenuButtonHelpConfig.START) == MenuButtonHelpConfig.START)
+            if ((buttonHelpId & (long)eButtonHelpImageId.ButtonHelpImageId_START) == (long)eButtonHelpImageId.ButtonHelpImageId_START)
             {
                 m_buttonDispList.Add(m_buttonList[(int)eButtonId.ButtonId_Back]);
             }
-            if ((buttonHelpId & MenuButtonHelpConfig.SELECT) == MenuButtonHelpConfig.SELECT)
+            if ((buttonHelpId & (long)eButtonHelpImageId.ButtonHelpImageId_BACK) == (long)eButtonHelpImageId.ButtonHelpImageId_BACK)
             {
                 m_buttonDispList.Add(m_buttonList[(int)eButtonId.ButtonId_Start]);
             }

@@ -188,7 +188,7 @@ namespace Belsatia
         /// 管理するシーンの追加
         /// </summary>
         /// <param name="sceneBase"></param>
-        public void AddScene(SceneBase sceneBase,PlayerIndex? controllerIdx)
+        public void AddScene(SceneBase sceneBase,PlayerIndex? controllerIdx = null)
         {
             sceneBase.ControllerIndex = controllerIdx;
             sceneBase.GameManagerRef = this;

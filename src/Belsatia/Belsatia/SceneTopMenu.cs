@@ -78,8 +78,8 @@ namespace Belsatia
 
             // ボタン説明
             ButtonHelp.LoadContent(m_contentManager);
-            long buttonHelpId = MenuButtonHelpConfig.SLIDE_UD | MenuButtonHelpConfig.A | MenuButtonHelpConfig.B;
-            ButtonHelp.SetButtonHelpInfo(buttonHelpId, new string[] { ButtonHelpMessage.buttonHelp[(int)eButtonAction.ButtonAction_Move], ButtonHelpMessage.buttonHelp[(int)eButtonAction.ButtonAction_Decision], ButtonHelpMessage.buttonHelp[(int)eButtonAction.ButtonAction_Back] });
+            long buttonHelpId = (long)eButtonHelpImageId.ButtonHelpImageId_DPad_UD | (long)eButtonHelpImageId.ButtonHelpImageId_A | (long)eButtonHelpImageId.ButtonHelpImageId_B;
+            ButtonHelp.SetButtonHelpInfo(buttonHelpId, new string[] { ButtonHelpMessage.buttonHelp[(int)eButtonHelpMessageId.ButtonHelpMessageId_Move], ButtonHelpMessage.buttonHelp[(int)eButtonHelpMessageId.ButtonHelpMessageId_Decide], ButtonHelpMessage.buttonHelp[(int)eButtonHelpMessageId.ButtonHelpMessageId_Back] });
 
 
 		}

@@ -24,7 +24,19 @@ namespace Belsatia
     {
         FadeType_Black,
         FadeType_White,
+        FadeType_In,
+        FadeType_Out,
+        FadeType_Wipe,
+        FadeType_FastReturn,
 
         FadeType_MAX,
+    }
+
+    //! ゲームで使うタイマー番号
+    public enum eGameTimer
+    {
+        Timer_Interval,
+
+        Timer_MAX,
     }
 }

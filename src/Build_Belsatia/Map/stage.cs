@@ -113,4 +113,44 @@ namespace Belsatia
         StageSheetId_EnemyPlaria_W = 302,		//!< [{"D"}] 敵のプラリア	（西）
         StageSheetId_EnemyPlaria_E = 303,		//!< [{"D"}] 敵のプラリア	（東）
     }
+
+    //! ステージシートのセル（ReadStageSheet用）
+    public enum eStageSheet
+    {
+        CT_Goal = 1,                    //!< ゴール
+        CT_Leaf = 2,                    //!< 金の葉
+        CT_FatiDown = 10,               //!< ファティ（北）
+        CT_FatiUp = 11,                 //!< ファティ（南）
+        CT_FatiRight = 12,              //!< ファティ（西）
+        CT_FatiLeft = 13,               //!< ファティ（東）
+        CT_Tree01 = 20,                 //!< 木
+        CT_Tree01_Shadow = 21,          //!< 木の影
+        CT_Rock00 = 30,                 //!< 岩1
+        CT_Rock01 = 31,                 //!< 岩2
+        CT_Rock03 = 33,                 //!< 岩4
+        CT_Mushroom = 40,               //!< キノコ
+        CT_GimletTurnip = 50,           //!< ドリル大根
+        CT_Wood01_Right = 60,           //!< 柱（左上）
+        CT_Wood01_Left = 61,            //!< 柱（左下）
+        CT_Wood01_Up = 62,              //!< 柱（左上下）
+        CT_Wood01_Left_Up = 70,         //!< 柱（右上）
+        CT_Wood01_Down = 71,            //!< 柱（右下）
+        CT_Wood01_Right_Up = 72,        //!< 柱（右上下）
+        CT_Wood01_Right_Down = 80,      //!< 柱（左右上）
+        CT_Wood01_Left_Down = 81,       //!< 柱（左右下）
+        CT_Wood01_Cross = 90,           //!< 柱（左右上下）
+        CT_BeeDown = 100,               //!< 蜂（北）
+        CT_BeeUp = 101,                 //!< 蜂（南）
+        CT_BeeRight = 102,              //!< 蜂（西）
+        CT_BeeLeft = 103,               //!< 蜂（東）
+        CT_KangarooDown = 200,          //!< カンガルー（北）
+        CT_KangarooUp = 201,            //!< カンガルー（南）
+        CT_KangarooRight = 202,         //!< カンガルー（西）
+        CT_KangarooLeft = 203,          //!< カンガルー（東）
+        CT_PlariaDown = 300,            //!< プラリア（北）
+        CT_PlariaUp = 301,              //!< プラリア（南）
+        CT_PlariaRight = 302,           //!< プラリア（西）
+        CT_PlariaLeft = 303,            //!< プラリア（東）
+        CT_MAX,
+    }
 }

@@ -79,7 +79,7 @@ namespace Belsatia
         /// <param name="content">コンテンツ</param>
         public void Init(ContentManager content)
         {
-            m_model = new Model[(int)eMapObjectId.eMapObj_MAX];
+            m_model = new Model[(int)eMapObjectId.MapObjectId_MAX];
 
             for (int t_i = 0; t_i < m_model.Length; t_i++)
             {

@@ -2,7 +2,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using NinpoCore;
 using XNAnimation;
 using XNAnimation.Controllers;
 using XNAnimation.Effects;

@@ -42,9 +42,9 @@ namespace Belsatia
 
             long buttonHelpIdMask = 65553L;
 
-            string[] helpMessage = new string[]{ButtonHelpMessage.buttonHelp[(short)eId.Display], 
-                ButtonHelpMessage.buttonHelp[(short)eId.Direct], 
-                ButtonHelpMessage.buttonHelp[(short)eId.Decide]};
+            string[] helpMessage = new string[]{ButtonHelpMessage.buttonHelp[(short)eButtonHelpMessageId.ButtonHelpMessageId_Select], 
+                ButtonHelpMessage.buttonHelp[(short)eButtonHelpMessageId.ButtonHelpMessageId_Decide], 
+                ButtonHelpMessage.buttonHelp[(short)eButtonHelpMessageId.ButtonHelpMessageId_Cancel]};
 
             ButtonHelp.SetButtonHelpInfo(buttonHelpIdMask, helpMessage);
         }

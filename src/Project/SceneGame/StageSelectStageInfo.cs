@@ -230,7 +230,7 @@ namespace Belsatia
                 {
                     if (m_isSelectStageClear)
                     {
-                        short difficult = m_difficultList[GameData.Instance.CurrentStage];
+                        short difficult = m_difficultList[(int)GameData.Instance.CurrentStage];
 
                         if ((i + 1) <= difficult)
                         {

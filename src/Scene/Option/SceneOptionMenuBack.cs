@@ -12,6 +12,9 @@ namespace Belsatia
         // タイトル文字
         private ObjectTask m_titleStr;
 
+        // タイトル文字の画像
+        protected string m_sTitleName = "img/str/str_menu_option";
+
         /// <summary>
         /// コンストラクタ
         /// </summary>
@@ -28,7 +31,7 @@ namespace Belsatia
             // ロード
             m_contentManager = new ContentManager(GameManagerRef.Game.Services, "Content");
 
-            m_titleStr.Texture = m_contentManager.Load<Texture2D>("img/str/str_menu_option");
+            m_titleStr.Texture = m_contentManager.Load<Texture2D>(m_sTitleName);
             m_titleStr.Origin = new Vector2(m_titleStr.Rect.Width / 2.0f, m_titleStr.Rect.Height / 2.0f);
             m_titleStr.Pos = new Vector2(205, 35);
         }

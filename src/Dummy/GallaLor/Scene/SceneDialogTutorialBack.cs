@@ -56,9 +56,9 @@ namespace Belsatia {
 			m_windowBack.Depth = 1.0f;
 
 			this.ButtonHelp.LoadContent( m_contentManager );
-			long buttonFlg = (long)eButtonHelpImageType.ButtonHelpImageType_B;
+			long buttonFlg = (long)eButtonHelpImageId.ButtonHelpImageId_B;
 			string[] pMessage = new string[1] {
-				ButtonHelpMessage.buttonHelp[(int)eButtonHelpMessage.ButtonHelpMessage_ReturnManu]
+				ButtonHelpMessage.buttonHelp[(int)eButtonHelpMessageId.ButtonHelpMessageId_Back]
 			};
 			this.ButtonHelp.SetButtonHelpInfo( buttonFlg, pMessage );
 		}

@@ -178,7 +178,7 @@ namespace Belsatia {
 				return;
 			}
 
-			if( input.SetControllerId( PlayerIndex.One ) == true ) {
+			if( input.SetControllerId( PlayerIndex.One ) == true || input.IsStartAll() ) {
 				m_eMode = eSceneTitleMode.SceneTitleMode_Dialog;
 				GameManagerRef.SoundManager.PlaySE( Common.SE_START );
 			}

@@ -87,13 +87,13 @@ namespace Belsatia {
 			m_menuEntryList.Add( menu5 );
 
 			this.ButtonHelp.LoadContent( m_contentManager );
-			long buttonFlg = (long)eButtonHelpImageType.ButtonHelpImageType_A |
-							 (long)eButtonHelpImageType.ButtonHelpImageType_B |
-							 (long)eButtonHelpImageType.ButtonHelpImageType_DPAD_Up;
+			long buttonFlg = (long)eButtonHelpImageId.ButtonHelpImageId_A |
+							 (long)eButtonHelpImageId.ButtonHelpImageId_B |
+							 (long)eButtonHelpImageId.ButtonHelpImageId_DPad_UD;
 			string[] pMessage = new string[3] {
-				ButtonHelpMessage.buttonHelp[(int)eButtonHelpMessage.ButtonHelpMessage_MoveMenu],
-				ButtonHelpMessage.buttonHelp[(int)eButtonHelpMessage.ButtonHelpMessage_Enter],
-				ButtonHelpMessage.buttonHelp[(int)eButtonHelpMessage.ButtonHelpMessage_ReturnTopMenu]
+				ButtonHelpMessage.buttonHelp[(int)eButtonHelpMessageId.ButtonHelpMessageId_Move],
+				ButtonHelpMessage.buttonHelp[(int)eButtonHelpMessageId.ButtonHelpMessageId_Decide],
+				ButtonHelpMessage.buttonHelp[(int)eButtonHelpMessageId.ButtonHelpMessageId_Back]
 			};
 			this.ButtonHelp.SetButtonHelpInfo( buttonFlg, pMessage );
 		}

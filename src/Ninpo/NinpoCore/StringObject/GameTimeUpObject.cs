@@ -1,6 +1,5 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using NinpoCore;
 using Microsoft.Xna.Framework.Content;
 
 namespace Belsatia

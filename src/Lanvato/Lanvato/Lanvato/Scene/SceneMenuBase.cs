@@ -9,7 +9,6 @@ using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
 using Microsoft.Xna.Framework.Graphics;
 
-using NietEtSuave;
 using XNAnimation.Controllers;
 using XNAnimation.Effects;
 using XNAnimation;
