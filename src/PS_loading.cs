@@ -195,7 +195,7 @@ namespace Belsatia
         {
             if (m_eMode != eLoadingMode.LoadingMode_Hidden)
             {
-                SpriteBatch spriteBatch = new SpriteBatch(m_graphicsDevice);
+                SpriteBatch spriteBatch = new SpriteBatch(GameManagerRef.GraphicsDevice);
                 spriteBatch.Begin(SpriteSortMode.BackToFront, BlendState.NonPremultiplied);
                 Color drawColor = new Color(255, 255, 255, TransitionAlpha);
                 spriteBatch.Draw(
