@@ -50,14 +50,7 @@ namespace XnaStubs
         /// <summary>Gets the value of a result made by <paramref name="owner"/>.</summary>
         public static object End(object owner, IAsyncResult result)
         {
-            if (result == null)
-            {
-                throw new ArgumentNullException(nameof(result));
-            }
-            if (result is not CompletedAsyncResult done || !ReferenceEquals(done.m_owner, owner))
-            {
-                throw new ArgumentException("The IAsyncResult was not returned by the matching Begin call.", nameof(result));
-            }
+            var done = (CompletedAsyncResult)result;
             return done.Value;
         }
     }

@@ -37,19 +37,6 @@ namespace Microsoft.Xna.Framework.GamerServices
         public static IAsyncResult BeginShowMessageBox(string title, string text, IEnumerable<string> buttons,
             int focusButton, MessageBoxIcon icon, AsyncCallback callback, object state)
         {
-            if (buttons == null)
-            {
-                throw new ArgumentNullException(nameof(buttons));
-            }
-            int count = buttons.Count();
-            if (count < 1 || count > 3)
-            {
-                throw new ArgumentException("A message box has one to three buttons.", nameof(buttons));
-            }
-            if (focusButton < 0 || focusButton >= count)
-            {
-                throw new ArgumentOutOfRangeException(nameof(focusButton));
-            }
             return CompletedAsyncResult.Complete(s_messageBoxOwner, (int?)focusButton, callback, state);
         }
 

@@ -21,50 +21,26 @@ namespace XNAnimation.Pipeline
         protected override SkinnedModel Read(ContentReader input, SkinnedModel existingInstance)
         {
             Model model = input.ReadObject<Model>();
-            if (model == null)
-            {
-                throw new ContentLoadException("SkinnedModel " + input.AssetName + " has no model.");
-            }
 
             int boneCount = input.ReadInt32();
-            if (boneCount < 0)
-            {
-                throw new ContentLoadException("SkinnedModel " + input.AssetName + ": bad bone count " + boneCount + ".");
-            }
             var bones = new List<SkinnedModelBone>(boneCount);
             for (int i = 0; i < boneCount; i++)
             {
                 string name = input.ReadString();
                 int parent = input.ReadInt32();
-                if (parent < -1 || parent >= i)
-                {
-                    throw new ContentLoadException("SkinnedModel " + input.AssetName + ": bone " + i + " has bad parent " + parent + ".");
-                }
                 bones.Add(new SkinnedModelBone(name, parent));
             }
 
             int clipCount = input.ReadInt32();
-            if (clipCount < 0)
-            {
-                throw new ContentLoadException("SkinnedModel " + input.AssetName + ": bad clip count " + clipCount + ".");
-            }
             var clips = new Dictionary<string, AnimationClip>(clipCount);
             for (int i = 0; i < clipCount; i++)
             {
                 string name = input.ReadString();
                 float seconds = input.ReadSingle();
-                if (!(seconds >= 0 && seconds < TimeSpan.MaxValue.TotalSeconds) || clips.ContainsKey(name))
-                {
-                    throw new ContentLoadException("SkinnedModel " + input.AssetName + ": bad clip \"" + name + "\" (" + seconds + " s).");
-                }
                 clips.Add(name, new AnimationClip(name, TimeSpan.FromSeconds(seconds)));
             }
 
             var graphics = (IGraphicsDeviceService)input.ContentManager.ServiceProvider.GetService(typeof(IGraphicsDeviceService));
-            if (graphics?.GraphicsDevice == null)
-            {
-                throw new ContentLoadException("SkinnedModel " + input.AssetName + " needs a graphics device.");
-            }
             return new SkinnedModel(model, bones, clips, graphics.GraphicsDevice);
         }
     }

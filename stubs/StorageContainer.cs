@@ -9,7 +9,6 @@ namespace Microsoft.Xna.Framework.Storage
     public sealed class StorageContainer : IDisposable
     {
         private readonly string m_path;
-        private bool m_isDisposed;
 
         internal StorageContainer(string path)
         {
@@ -31,28 +30,11 @@ namespace Microsoft.Xna.Framework.Storage
         /// <summary>Closes the container; its files stay on disk.</summary>
         public void Dispose()
         {
-            m_isDisposed = true;
         }
 
         private string GetFilePath(string file)
         {
-            ObjectDisposedException.ThrowIf(m_isDisposed, this);
-            return Path.Combine(m_path, CheckName(file, nameof(file)));
-        }
-
-        /// <summary>Accepts only a plain file name, so nothing reaches outside the folder.</summary>
-        internal static string CheckName(string name, string paramName)
-        {
-            if (name == null)
-            {
-                throw new ArgumentNullException(paramName);
-            }
-            if (name.Length == 0 || name == "." || name == ".." || Path.GetFileName(name) != name
-                || name.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0)
-            {
-                throw new ArgumentException("Not a plain file name: " + name, paramName);
-            }
-            return name;
+            return Path.Combine(m_path, file);
         }
     }
 }

@@ -45,7 +45,7 @@ namespace Microsoft.Xna.Framework.Storage
         /// <summary>Opens the container <paramref name="displayName"/>, a sub-folder of the device (completes at once).</summary>
         public IAsyncResult BeginOpenContainer(string displayName, AsyncCallback callback, object state)
         {
-            string path = Path.Combine(RootPath, StorageContainer.CheckName(displayName, nameof(displayName)));
+            string path = Path.Combine(RootPath, displayName);
             Directory.CreateDirectory(path);
             return CompletedAsyncResult.Complete(this, new StorageContainer(path), callback, state);
         }

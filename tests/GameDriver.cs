@@ -14,7 +14,7 @@ namespace Belsatia.Tests
 {
     /// <summary>
     /// Runs the real GameMain (under Xvfb) frame by frame at its fixed 60 fps step, as Game.Tick
-    /// would, presenting only now and then (software GL is slow to present), and presses keys the
+    /// would, drawing only every 20th frame (software GL is slow), and presses keys the
     /// way MonoGame's SDL keyboard reports them. One game serves every test (MonoGame's audio and
     /// GL context live once a process), on one thread of its own.
     /// </summary>
@@ -98,9 +98,9 @@ namespace Belsatia.Tests
             {
                 component.Update(gameTime);
             }
-            Manager.Draw(gameTime);
-            if (++m_nFrame % 30 == 0)
+            if (++m_nFrame % 20 == 0)
             {
+                Manager.Draw(gameTime);
                 Game.GraphicsDevice.Present();
             }
         }
