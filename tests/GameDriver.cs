@@ -38,6 +38,7 @@ namespace Belsatia.Tests
             {
                 try
                 {
+                    Directory.SetCurrentDirectory(AppContext.BaseDirectory);
                     s_instance ??= new GameDriver();
                     s_instance.UseSaveDir(null);
                     body(s_instance);
@@ -66,7 +67,6 @@ namespace Belsatia.Tests
 
         GameDriver()
         {
-            Directory.SetCurrentDirectory(AppContext.BaseDirectory);
             Hold();
             Game = new GameMain();
             Game.RunOneFrame();

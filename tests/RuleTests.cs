@@ -86,6 +86,26 @@ namespace Belsatia.Tests
         });
 
         [Fact]
+        public void BothSidesOfAHitHearOfItEvenWhenTheFirstHidesItsBox() => GameDriver.Run(driver =>
+        {
+            GameDriverDevice = driver.Game.GraphicsDevice;
+            var manager = HitManager.CreateHitManager();
+            try
+            {
+                // the crystal is read from the sheet before Fati, and hides its box when she touches it
+                var crystal = new MapObject_Cristal(driver.Game.GraphicsDevice) { WorldPos = Vector3.Zero };
+                HitManager.Add(crystal.CreateHitTask());
+                var (player, _) = Box(eHitAttr.HitAttr_Player, eHitAttr.HitAttr_PlayerIsHit, new Vector2(0, 4), 4.8f);
+                manager.Update();
+                Assert.Equal(1, player.Hits);
+            }
+            finally
+            {
+                HitManager.Release();
+            }
+        });
+
+        [Fact]
         public void FrameTimerFiresOnceAfterItsFrames()
         {
             var task = new ObjectTask();

@@ -82,21 +82,22 @@ namespace Belsatia
         {
             m_hitTaskList.RemoveAll(t => t.IsKill || t.Task.IsKill);
 
-            HitTask[] hitTaskTbl = m_hitTaskList.ToArray();
-            foreach (HitTask src in hitTaskTbl)
+            // 先に当たった組をすべて集めてから通知する（通知で判定が消えても相手には届く）
+            List<HitTask[]> hitList = new List<HitTask[]>();
+            foreach (HitTask src in m_hitTaskList)
             {
-                foreach (HitTask dst in hitTaskTbl)
+                foreach (HitTask dst in m_hitTaskList)
                 {
-                    if (src == dst || !src.IsVisible || !dst.IsVisible
-                        || (src.DstHitAttr & dst.HitAttr) == eHitAttr.HitAttr_None)
+                    if (src != dst && src.IsVisible && dst.IsVisible
+                        && (src.DstHitAttr & dst.HitAttr) != eHitAttr.HitAttr_None && IsHit(src, dst))
                     {
-                        continue;
-                    }
-                    if (IsHit(src, dst))
-                    {
-                        src.Task.CalcHit(src, dst);
+                        hitList.Add(new HitTask[] { src, dst });
                     }
                 }
+            }
+            foreach (HitTask[] hit in hitList)
+            {
+                hit[0].Task.CalcHit(hit[0], hit[1]);
             }
         }
 
