@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Belsatia.Tests
 {
-    /// <summary>The nine shipped stages: their sheets, and each one laid out and started by SceneGameBack.</summary>
+    /// <summary>The nine shipped stages: their sheets, and each one laid out by SceneGameBack and cleared.</summary>
     public class StageDataTests
     {
         static int[][] Sheet(int stage) =>
@@ -37,27 +37,6 @@ namespace Belsatia.Tests
             Assert.All(groups, group => Assert.Contains(group, codes.Contains));
             Assert.Equal(9, File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "StageData", "light.csv")).Trim().Split(',').Length);
         }
-
-        [Fact]
-        public void EachStageIsLaidOutAndStarts() => GameDriver.Run(driver =>
-        {
-            driver.ToTopMenu();
-            GameData.Instance.SaveData = new SaveData();
-            for (var stage = eStageId.StageId_Stage02; stage <= eStageId.StageId_Stage09; stage++)
-            {
-                GameData.Instance.SaveData.AddStageClear(stage);
-            }
-            for (var stage = eStageId.StageId_Stage01; stage <= eStageId.StageId_Stage09; stage++)
-            {
-                GameData.Instance.SetPlayStage(stage);
-                Common.NextSceneGame(driver.Manager, 0.0f, 0.0f);
-                driver.Frames(1);
-                driver.WaitFor<SceneGameBack>();
-                driver.Press(Keys.Enter);
-                driver.Until(() => GameData.Instance.GameState == eGameState.GameState_OnGame);
-                driver.Frames(20);
-            }
-        });
 
         /// <summary>The arrow each stage needs, laid on the cursor's starting cell (12, 8); none for stage 1.</summary>
         [Theory]
