@@ -209,6 +209,7 @@ namespace Belsatia
                     SpriteEffects.None,
                     m_fadeObject.Depth);
                 spriteBatch.End();
+                spriteBatch.Dispose();
             }
         }
 
@@ -330,6 +331,7 @@ namespace Belsatia
                 m_loadingObject.Draw(spriteBatch);
                 m_loadingFrame.Draw(spriteBatch);
                 spriteBatch.End();
+                spriteBatch.Dispose();
                 m_graphicsDevice.Present();
             }
             catch

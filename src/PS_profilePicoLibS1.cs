@@ -74,6 +74,7 @@ namespace Belsatia{
                 m_message.Depth);
 
             spriteBatch.End();
+            spriteBatch.Dispose();
             ButtonHelp.Draw(GameManagerRef.GraphicsDevice);
         }
 

@@ -93,6 +93,7 @@ namespace Belsatia
                     objTask.Depth);
             }
             spriteBatch.End();
+            spriteBatch.Dispose();
         }
     }
 }

@@ -77,6 +77,7 @@ namespace Belsatia
             spriteBatch.Draw(m_message.Texture, m_message.Pos, m_message.Rect, Color.White,
                                 m_message.Radian, m_message.Origin, m_message.Scale, SpriteEffects.None, m_message.Depth);
             spriteBatch.End();
+            spriteBatch.Dispose();
             this.ButtonHelp.Draw(GameManagerRef.GraphicsDevice);
         }
 

@@ -8,6 +8,7 @@ using System.Runtime.ExceptionServices;
 using System.Threading;
 using Belsatia;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 
 namespace Belsatia.Tests
@@ -149,6 +150,16 @@ namespace Belsatia.Tests
             get
             {
                 return (bool)typeof(Game).GetField("_shouldExit", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game);
+            }
+        }
+
+        /// <summary>SpriteBatches still alive on the game's device and not disposed (the device's own resource list).</summary>
+        public int UndisposedSpriteBatches()
+        {
+            var resources = (List<WeakReference>)typeof(GraphicsDevice).GetField("_resources", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game.GraphicsDevice);
+            lock (typeof(GraphicsDevice).GetField("_resourcesLock", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game.GraphicsDevice))
+            {
+                return resources.Count(r => r.Target is SpriteBatch batch && !batch.IsDisposed);
             }
         }
 

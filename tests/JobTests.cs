@@ -1,6 +1,9 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Belsatia;
+using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
@@ -83,7 +86,20 @@ namespace Belsatia.Tests
             driver.Press(Keys.Down);
             driver.Press(Keys.Down);
             driver.Press(Keys.Z);
+            var menu = driver.WaitFor<SceneOptionMenu>();
+            // the help bar shows the pad's Back button for the reset dialog, last
+            var shown = (List<ObjectTask>)typeof(ButtonHelp).GetField("m_buttonDispList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(menu.ButtonHelp);
+            Assert.Equal("img/buttonHelp/button_8", shown.Last().Texture.Name);
+
+            // the menu and the reset dialog over it let go of the sprite batches they draw with
+            driver.Manager.AddScene(new SceneDialogOptionBack());
+            driver.Frames(1);
+            driver.Manager.Draw(new GameTime());
+            driver.Manager.Draw(new GameTime());
+            Assert.Equal(0, driver.UndisposedSpriteBatches());
+            driver.Press(Keys.X);
             driver.WaitFor<SceneOptionMenu>();
+
             float before = driver.Manager.SoundManager.VOLUME_BGM;
             driver.Press(Keys.Z);
             driver.Press(Keys.Left);

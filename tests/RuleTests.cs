@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Belsatia.Tests
 {
-    /// <summary>The rules the jobs rest on: collisions, frame timers, scene transitions, the clock and the rank.</summary>
+    /// <summary>The rules the jobs rest on: collisions, frame timers, scene transitions, the clock, the camera and the rank.</summary>
     public class RuleTests
     {
         /// <summary>A map object that counts the hits it is told of.</summary>
@@ -155,6 +155,16 @@ namespace Belsatia.Tests
             Assert.Equal(eGameState.GameState_OnGame, GameData.Instance.GameState);
             clock.Update();
             Assert.Equal(eGameState.GameState_TimeUp, GameData.Instance.GameState);
+        });
+
+        [Fact]
+        public void CameraLooksAlongItsTurnedDirection() => GameDriver.Run(driver =>
+        {
+            var camera = new Camera(new Vector3(0f, 190.3f, 110f), new Vector3(0f, -190.3f, -110f), driver.Game.GraphicsDevice);
+            camera.Yaw = 90.0f;
+            camera.Update();
+            Assert.Equal(camera.Pos + camera.Direct, camera.LookAt);
+            Assert.Equal(Matrix.CreateLookAt(camera.Pos, camera.Pos + camera.Direct, camera.Up), camera.View);
         });
 
         [Theory]

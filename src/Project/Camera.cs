@@ -176,6 +176,9 @@ namespace Belsatia
             // 行列でカメラの上ベクトルを回す
             m_up = Vector3.Transform(Vector3.Up, rotationMat);
 
+            // 注視点の計算
+            m_lookAt = m_pos + m_lookDir;
+
             // ビュー行列を作成
             m_viewMatrix = Matrix.CreateLookAt(m_pos, m_lookAt, m_up);
         }

@@ -70,10 +70,10 @@ namespace Belsatia
             }
            
             // プレイヤー用入力設定
-            m_gamePadOneProp    = new GamePadProperty(PlayerIndex.One);
-            m_gamePadTwoProp    = new GamePadProperty(PlayerIndex.Two);
-            m_gamePadThreeProp  = new GamePadProperty(PlayerIndex.Three);
-            m_gamePadFourProp = new GamePadProperty(PlayerIndex.Four);
+            m_gamePadOneProp    = m_gamePadTblProp[(int)PlayerIndex.One];
+            m_gamePadTwoProp    = m_gamePadTblProp[(int)PlayerIndex.Two];
+            m_gamePadThreeProp  = m_gamePadTblProp[(int)PlayerIndex.Three];
+            m_gamePadFourProp = m_gamePadTblProp[(int)PlayerIndex.Four];
 
             // キーボード用入力設定
             m_keyboardProp = new KeyboardPropaerty();

@@ -56,6 +56,7 @@ namespace Belsatia
             m_backGround.Draw(spriteBatch);
             m_titleBar.Draw(spriteBatch);
             spriteBatch.End();
+            spriteBatch.Dispose();
         }
     }
 }

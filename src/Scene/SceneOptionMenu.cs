@@ -179,6 +179,7 @@ namespace Belsatia
             }
 
             spriteBatch.End();
+            spriteBatch.Dispose();
             ButtonHelp.Draw(GameManagerRef.GraphicsDevice);
 
 

@@ -86,6 +86,7 @@ namespace Belsatia
             m_stageFooter.Draw(spriteBatch);
 
             spriteBatch.End();
+            spriteBatch.Dispose();
 
             ButtonHelp.Draw(GameManagerRef.GraphicsDevice);
         }

@@ -69,6 +69,7 @@ namespace Belsatia
                 task.Draw(spriteBatch);
             }
             spriteBatch.End();
+            spriteBatch.Dispose();
         }
 
         private void SetStageTimeToSecond(int time)

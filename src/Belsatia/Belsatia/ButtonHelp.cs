@@ -139,6 +139,7 @@ namespace Belsatia
 
             // SpriteBatchの描画終了
             spriteBatch.End();
+            spriteBatch.Dispose();
         }
         /// <summary>
         /// ボタン説明の設定を行う関数
@@ -188,11 +189,11 @@ namespace Belsatia
             }
             if ((buttonHelpId & (long)eButtonHelpImageId.ButtonHelpImageId_START) == (long)eButtonHelpImageId.ButtonHelpImageId_START)
             {
-                m_buttonDispList.Add(m_buttonList[(int)eButtonId.ButtonId_Back]);
+                m_buttonDispList.Add(m_buttonList[(int)eButtonId.ButtonId_Start]);
             }
             if ((buttonHelpId & (long)eButtonHelpImageId.ButtonHelpImageId_BACK) == (long)eButtonHelpImageId.ButtonHelpImageId_BACK)
             {
-                m_buttonDispList.Add(m_buttonList[(int)eButtonId.ButtonId_Start]);
+                m_buttonDispList.Add(m_buttonList[(int)eButtonId.ButtonId_Back]);
             }
 
             // メッセージリストの作成

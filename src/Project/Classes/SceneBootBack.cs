@@ -83,6 +83,7 @@ namespace Belsatia
             spriteBatch.Begin(SpriteSortMode.BackToFront,BlendState.NonPremultiplied);
             m_logo.Draw(spriteBatch);
             spriteBatch.End();
+            spriteBatch.Dispose();
 		}
 	}
 }

@@ -245,6 +245,7 @@ namespace Belsatia
             }
     
             spriteBatch.End();
+            spriteBatch.Dispose();
         }
 
 

@@ -49,6 +49,7 @@ namespace Belsatia
             m_titleStr.Draw(spriteBatch);
             
             spriteBatch.End();
+            spriteBatch.Dispose();
         }
     }
 }

@@ -80,6 +80,7 @@ namespace Belsatia
                     SpriteEffects.None, m_message.Depth);
 
             spriteBatch.End();
+            spriteBatch.Dispose();
 
             ButtonHelp.Draw(GameManagerRef.GraphicsDevice);
         }

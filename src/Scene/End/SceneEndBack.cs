@@ -112,6 +112,7 @@ namespace Belsatia
 
             // 終わりの合図
             spriteBatch.End();
+            spriteBatch.Dispose();
         }
 
 

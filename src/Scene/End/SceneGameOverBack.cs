@@ -71,6 +71,7 @@ namespace Belsatia
             spriteBatch.Begin(SpriteSortMode.BackToFront, BlendState.NonPremultiplied);
             m_message.Draw(spriteBatch);
             spriteBatch.End();
+            spriteBatch.Dispose();
         }
     }
 }

@@ -67,6 +67,7 @@ namespace Belsatia
 
             // 終わりの合図
             spriteBatch.End();
+            spriteBatch.Dispose();
         }
     }
 }

@@ -439,6 +439,7 @@ namespace Belsatia
             }
 
             spriteBatch.End();
+            spriteBatch.Dispose();
 
             m_stageTime.Draw(GameManagerRef.GraphicsDevice);
         }

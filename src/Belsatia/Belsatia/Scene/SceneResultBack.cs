@@ -407,6 +407,7 @@ namespace Belsatia
             m_resultRank.Draw(spriteBatch);
 
             spriteBatch.End();
+            spriteBatch.Dispose();
 
             ButtonHelp.Draw(GameManagerRef.GraphicsDevice);
         }

@@ -71,6 +71,7 @@ namespace Belsatia
             m_stageBar.Draw(spriteBatch);
 
             spriteBatch.End();
+            spriteBatch.Dispose();
         }
     }
 }

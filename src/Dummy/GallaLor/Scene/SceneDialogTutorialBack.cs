@@ -77,6 +77,7 @@ namespace Belsatia {
 				BlendState.NonPremultiplied );
 			m_windowBack.Draw( spriteBatch );
 			spriteBatch.End();
+			spriteBatch.Dispose();
 			this.ButtonHelp.Draw( GameManagerRef.GraphicsDevice );
 		}
 

@@ -167,6 +167,7 @@ namespace Belsatia {
 			m_titleLogo.Draw( spriteBatch );
 			m_titlePressStart.Draw( spriteBatch );
 			spriteBatch.End();
+			spriteBatch.Dispose();
 		}
 
 		/// <summary>

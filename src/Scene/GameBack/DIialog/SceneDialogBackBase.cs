@@ -121,6 +121,7 @@ namespace Belsatia
             m_selectBar.Draw(t_spriteBatch);
 
             t_spriteBatch.End();
+            t_spriteBatch.Dispose();
         }
 
         /// <summary>

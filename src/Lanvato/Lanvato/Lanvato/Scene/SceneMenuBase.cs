@@ -115,6 +115,7 @@ namespace Belsatia
             }
 
             spriteBatch.End();
+            spriteBatch.Dispose();
         }
     }
 }
