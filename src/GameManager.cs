@@ -134,13 +134,13 @@ namespace Belsatia
                 m_SceneToUpdate.Add(c);
             }
 
-            bool visitapopUi = false;
+            bool otherScreenHasFocus = false;
 
             m_loading.Update(gameTime, false);
             if (m_loading.SceneState != SceneState.Hidden)
             {
                 // ローディング中は入力を受け付けない
-                visitapopUi = true;
+                otherScreenHasFocus = true;
             }
 
             while (m_SceneToUpdate.Count > 0)
@@ -149,15 +149,15 @@ namespace Belsatia
 
                 m_SceneToUpdate.RemoveAt(m_SceneToUpdate.Count - 1);
 
-                scene.Update(gameTime, visitapopUi);
+                scene.Update(gameTime, otherScreenHasFocus);
 
                 if (scene.SceneState == SceneState.TransitionOn || scene.SceneState == SceneState.Active)
                 {
                     // 一番上のシーン以外は入力を受け付けない
-                    if (!visitapopUi)
+                    if (!otherScreenHasFocus)
                     {
                         scene.HandleInput(m_controller);
-                        visitapopUi = true;
+                        otherScreenHasFocus = true;
                     }
                 }
             }

@@ -37,8 +37,8 @@ namespace Belsatia
         protected string m_sTaskName;
         // 当たり判定
         protected HitTask m_hitTask;
-        // 他のタスクへ公開する値（矢印の向きなど）
-        public int m_nPublic_Z;
+        // 他のタスクへ公開する矢印の移動方向（eActorMoveDirect）
+        public int m_nArrowMoveDirect;
 
         // フレームタイマー（-1:停止）
         private int[] m_nTimer;

@@ -37,17 +37,17 @@ namespace Belsatia
 
             // ボタンヘルプ
             this.ButtonHelp.LoadContent(m_contentManager);
-            long state;
-            string[] buttonHelp;
+            long buttonHelpIdMask;
+            string[] helpMessage;
 
-            state = 0x10011L;
-            buttonHelp = new string[] {
+            buttonHelpIdMask = 0x10011L;
+            helpMessage = new string[] {
                 ButtonHelpMessage.buttonHelp[(int)eButtonHelpMessageId.ButtonHelpMessageId_Select],
                 ButtonHelpMessage.buttonHelp[(int)eButtonHelpMessageId.ButtonHelpMessageId_Decide],
                 ButtonHelpMessage.buttonHelp[(int)eButtonHelpMessageId.ButtonHelpMessageId_Cancel]
             };
 
-            this.ButtonHelp.SetButtonHelpInfo(state, buttonHelp);
+            this.ButtonHelp.SetButtonHelpInfo(buttonHelpIdMask, helpMessage);
         }
 
 

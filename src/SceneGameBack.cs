@@ -242,8 +242,8 @@ namespace Belsatia
             m_stageTime.LoadContent(m_contentManager);
 
             // ステージデーターの読み込み
-            string stageId = "stage" + ( ( (int)GameData.Instance.CurrentStage) + 1 ).ToString();
-            ReadStageSheet( stageId );
+            string stageSheetName = "stage" + ( ( (int)GameData.Instance.CurrentStage) + 1 ).ToString();
+            ReadStageSheet( stageSheetName );
 
             m_cursol = new MapObject_Cursol(GameManagerRef.GraphicsDevice);
             m_cursol.LoadContent(m_contentManager);
@@ -654,8 +654,8 @@ namespace Belsatia
                 while ((dataLine = sr.ReadLine()) != null)
                 {
                     string[] dataTbl = dataLine.Split(',');
-                    int currentState = (int)GameData.Instance.CurrentStage;
-                    int spr = Convert.ToInt32(dataTbl[currentState]);
+                    int currentStage = (int)GameData.Instance.CurrentStage;
+                    int spr = Convert.ToInt32(dataTbl[currentStage]);
                     switch (spr)
                     {
                         case (int)eLightPosDirect.LightPosDirect_North:

@@ -26,7 +26,7 @@ namespace Belsatia
             m_contentManager = new ContentManager(GameManagerRef.Game.Services, "Content");
 
             // メニューはそれぞれの項目は100座標間隔で配置
-            short menuEntryInterval = 270;
+            short menuEntryPosY = 270;
 
             // テクスチャデータ
             Texture2D normalTex = null;
@@ -36,42 +36,42 @@ namespace Belsatia
             normalTex = m_contentManager.Load<Texture2D>("img/menu/title_how_to_1");
             selectTex = m_contentManager.Load<Texture2D>("img/menu/title_how_to_2");
 
-            MenuEntry tutorialEntry = new MenuEntry(normalTex, selectTex, new Vector2(Common.SCREEN_HALF_WIDTH,menuEntryInterval), 
+            MenuEntry tutorialEntry = new MenuEntry(normalTex, selectTex, new Vector2(Common.SCREEN_HALF_WIDTH,menuEntryPosY), 
                                                     eMenuImageOrigin.MenuImageOrigin_CenterCenter, Vector2.One, 0.0f);
             tutorialEntry.Selected += OnSelectTutorial;
             m_menuEntryList.Add(tutorialEntry);
 
-            menuEntryInterval += 100;
+            menuEntryPosY += 100;
 
             // げーむはじめテクスチャ
             normalTex = m_contentManager.Load<Texture2D>("img/menu/title_game_1");
             selectTex = m_contentManager.Load<Texture2D>("img/menu/title_game_2");
 
-            MenuEntry gameStartEntry = new MenuEntry(normalTex, selectTex, new Vector2(Common.SCREEN_HALF_WIDTH, menuEntryInterval),
+            MenuEntry gameStartEntry = new MenuEntry(normalTex, selectTex, new Vector2(Common.SCREEN_HALF_WIDTH, menuEntryPosY),
                                                     eMenuImageOrigin.MenuImageOrigin_CenterCenter, Vector2.One, 0.0f);
             gameStartEntry.Selected += OnSelectGameStart;
             m_menuEntryList.Add(gameStartEntry);
 
-            menuEntryInterval += 100;
+            menuEntryPosY += 100;
 
             // おぷしょん テクスチャ
             normalTex = m_contentManager.Load<Texture2D>("img/menu/title_option_1");
             selectTex = m_contentManager.Load<Texture2D>("img/menu/title_option_2");
 
             // おぷしょん
-            MenuEntry optionEntry = new MenuEntry(normalTex, selectTex, new Vector2(Common.SCREEN_HALF_WIDTH, menuEntryInterval),
+            MenuEntry optionEntry = new MenuEntry(normalTex, selectTex, new Vector2(Common.SCREEN_HALF_WIDTH, menuEntryPosY),
                                                     eMenuImageOrigin.MenuImageOrigin_CenterCenter, Vector2.One, 0.0f);
             optionEntry.Selected += OnSelectOption;
             m_menuEntryList.Add(optionEntry);
 
-            menuEntryInterval += 100;
+            menuEntryPosY += 100;
 
             // おわり テクスチャ
             normalTex = m_contentManager.Load<Texture2D>("img/menu/title_end_1");
             selectTex = m_contentManager.Load<Texture2D>("img/menu/title_end_2");
 
             // おわり
-            MenuEntry endEntry = new MenuEntry(normalTex, selectTex, new Vector2(Common.SCREEN_HALF_WIDTH, menuEntryInterval),
+            MenuEntry endEntry = new MenuEntry(normalTex, selectTex, new Vector2(Common.SCREEN_HALF_WIDTH, menuEntryPosY),
                                                     eMenuImageOrigin.MenuImageOrigin_CenterCenter, Vector2.One, 0.0f);
             endEntry.Selected += OnSelectEnd;
             m_menuEntryList.Add(endEntry);

@@ -55,8 +55,8 @@ namespace Belsatia
             m_sText = text;
             
 
-            Vector2 vector2 = m_spriteFont.MeasureString(text);
-            m_rect = new Rectangle(0, 0, (int)(vector2.X+0.5f), (int)(vector2.Y+0.5f));
+            Vector2 textSize = m_spriteFont.MeasureString(text);
+            m_rect = new Rectangle(0, 0, (int)(textSize.X+0.5f), (int)(textSize.Y+0.5f));
             m_origin = new Vector2((float)(m_rect.Width / 2.0f), (float)(m_rect.Height / 2.0f));
         }
 

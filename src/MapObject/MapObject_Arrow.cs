@@ -67,19 +67,19 @@ namespace Belsatia
                 //Q.Uメッシュ用の回転処理
                 case eArrowDirect.ArrowDirect_UP:
                     m_fYaw = MathHelper.ToRadians(180.0f);
-                    m_nPublic_Z = 0;
+                    m_nArrowMoveDirect = 0;
                     break;
                 case eArrowDirect.ArrowDirect_DOWN:
                     m_fYaw = MathHelper.ToRadians(0.0f);
-                    m_nPublic_Z = 2;
+                    m_nArrowMoveDirect = 2;
                     break;
                 case eArrowDirect.ArrowDirect_LEFT:
                     m_fYaw = MathHelper.ToRadians(-90.0f);
-                    m_nPublic_Z = 1;
+                    m_nArrowMoveDirect = 1;
                     break;
                 case eArrowDirect.ArrowDirect_RIGHT:
                     m_fYaw = MathHelper.ToRadians(90.0f);
-                    m_nPublic_Z = 3;
+                    m_nArrowMoveDirect = 3;
                     break;
 
                 default:

@@ -12,8 +12,8 @@ namespace Belsatia {
 		/// <summary>
 		/// コンストラクタ
 		/// </summary>
-		/// <param name="graphicsDevive"></param>
-		public MapObject_Ground_Meadow(GraphicsDevice graphicsDevive): base( graphicsDevive ) {
+		/// <param name="graphicsDevice"></param>
+		public MapObject_Ground_Meadow(GraphicsDevice graphicsDevice): base( graphicsDevice ) {
 			m_sTaskName = this.ToString();
 		}
 

@@ -83,7 +83,7 @@ namespace Belsatia
                 if (m_ePrevLightPosDirect != GameData.Instance.LightDirect)
                 {
                     // 当たり判定タスクを作成
-                    HitTask local_hitTask = null;
+                    HitTask hitTask = null;
 
                     // ライトの方向判定
                     switch (GameData.Instance.LightDirect)
@@ -110,12 +110,12 @@ namespace Belsatia
                     }
 
                     // 当たり判定タスクを取得できれば
-                    if ((local_hitTask = HitManager.Get(m_hitTask)) != null)
+                    if ((hitTask = HitManager.Get(m_hitTask)) != null)
                     {
                         // 当たり判定の大きさを更新する
-                        local_hitTask.BoxMAX = SHADOW_MAX_LIST[(int)GameData.Instance.LightDirect];
-                        local_hitTask.BoxMIN = SHADOW_MIN_LIST[(int)GameData.Instance.LightDirect];
-                        m_hitTask = local_hitTask;
+                        hitTask.BoxMAX = SHADOW_MAX_LIST[(int)GameData.Instance.LightDirect];
+                        hitTask.BoxMIN = SHADOW_MIN_LIST[(int)GameData.Instance.LightDirect];
+                        m_hitTask = hitTask;
                     }
 
                     // ライトの位置と方向を保存

@@ -91,11 +91,11 @@ namespace Belsatia
             GamePadProperty setGamePadProp = null;
 
             // どれかのゲームパッドのSTARTが押されていたら指定したプレーヤーのコントローラに
-            foreach (GamePadProperty gamePadTbl in m_gamePadTblProp)
+            foreach (GamePadProperty gamePadProp in m_gamePadTblProp)
             {
-                if (gamePadTbl.GamePadData.START.JustPressed)
+                if (gamePadProp.GamePadData.START.JustPressed)
                 {
-                    setGamePadProp = gamePadTbl;
+                    setGamePadProp = gamePadProp;
                     bGetControl = true;
                     break;
                 }

@@ -49,36 +49,36 @@ namespace Belsatia
             short nHeight = 320;
 
             short nLeft = (short)(Common.SCREEN_HALF_WIDTH / 2);
-            Texture2D tex1 = null;
-            Texture2D tex2 = null;
+            Texture2D normalTex = null;
+            Texture2D selectTex = null;
 
-            tex1 = m_contentManager.Load<Texture2D>("img/menu/option_bgm_1");
-            tex2 = m_contentManager.Load<Texture2D>("img/menu/option_bgm_2");
+            normalTex = m_contentManager.Load<Texture2D>("img/menu/option_bgm_1");
+            selectTex = m_contentManager.Load<Texture2D>("img/menu/option_bgm_2");
 
             // BGM背景メニューを作成
-            MenuEntry bgm = new MenuEntry(tex1, tex2,
+            MenuEntry bgm = new MenuEntry(normalTex, selectTex,
                 new Vector2(nLeft, nHeight), eMenuImageOrigin.MenuImageOrigin_CenterCenter, Vector2.One, 0f);
             bgm.Selected += OnSelectBGM;
             m_menuEntryList.Add(bgm);
 
             nHeight += 100;
 
-            tex1 = m_contentManager.Load<Texture2D>("img/menu/option_se_1");
-            tex2 = m_contentManager.Load<Texture2D>("img/menu/option_se_2");
+            normalTex = m_contentManager.Load<Texture2D>("img/menu/option_se_1");
+            selectTex = m_contentManager.Load<Texture2D>("img/menu/option_se_2");
 
             // SE背景メニューを作成
-            MenuEntry se = new MenuEntry(tex1, tex2,
+            MenuEntry se = new MenuEntry(normalTex, selectTex,
                 new Vector2(nLeft, nHeight), eMenuImageOrigin.MenuImageOrigin_CenterCenter, Vector2.One, 0f);
             se.Selected += OnSelectSE;
             m_menuEntryList.Add(se);
 
             nHeight += 100;
 
-            tex1 = m_contentManager.Load<Texture2D>("img/menu/option_top_1");
-            tex2 = m_contentManager.Load<Texture2D>("img/menu/option_top_2");
+            normalTex = m_contentManager.Load<Texture2D>("img/menu/option_top_1");
+            selectTex = m_contentManager.Load<Texture2D>("img/menu/option_top_2");
 
             // トップ背景メニューを作成
-            MenuEntry top = new MenuEntry(tex1, tex2,
+            MenuEntry top = new MenuEntry(normalTex, selectTex,
                 new Vector2(nLeft, nHeight), eMenuImageOrigin.MenuImageOrigin_CenterCenter, Vector2.One, 0f);
             top.Selected += OnSelectTopMenu;
             m_menuEntryList.Add(top);

@@ -428,12 +428,12 @@ namespace Belsatia
                 //セーブ処理開始
 
                 //未クリア状態なら新規クリアデータの追加
-                bool alreadyCleared = false;
+                bool isFirstClear = false;
                 if ( !GameData.Instance.SaveData.CheckStageClear(GameData.Instance.NextStage) )
                 {
                     GameData.Instance.SaveData.AddStageClear(GameData.Instance.NextStage);
                     m_isNewRecord = true;
-                    alreadyCleared = true;//クリアしたかチェック
+                    isFirstClear = true;//クリアしたかチェック
                 }
 
                 //スコア更新処理
@@ -452,7 +452,7 @@ namespace Belsatia
 
                 if (m_isNewRecord)//結果表示終了
                 {
-                    if ( GameData.Instance.CurrentStage == eStageId.StageId_Stage09 && alreadyCleared == true )
+                    if ( GameData.Instance.CurrentStage == eStageId.StageId_Stage09 && isFirstClear == true )
                     {
                         m_nextSceneTbl = new SceneBase[1];
                         m_nextSceneTbl[0] = new SceneCreditBack();

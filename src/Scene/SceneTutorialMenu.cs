@@ -24,67 +24,67 @@ namespace Belsatia {
 		public override void LoadContent() {
 			m_contentManager = new ContentManager( GameManagerRef.Game.Services, "Content" );
 			Vector2 menuPos = new Vector2( Common.SCREEN_HALF_WIDTH, 165.0f );
-			Texture2D tex1 = null;
-			Texture2D tex2 = null;
+			Texture2D normalTex = null;
+			Texture2D selectTex = null;
 
-			tex1 = m_contentManager.Load<Texture2D>( "img/menu/how_to_fati_1" );
-			tex2 = m_contentManager.Load<Texture2D>( "img/menu/how_to_fati_2" );
-			MenuEntry menu1 = new MenuEntry( tex1, 
-				tex2,
+			normalTex = m_contentManager.Load<Texture2D>( "img/menu/how_to_fati_1" );
+			selectTex = m_contentManager.Load<Texture2D>( "img/menu/how_to_fati_2" );
+			MenuEntry fatiEntry = new MenuEntry( normalTex, 
+				selectTex,
 				menuPos,
 				eMenuImageOrigin.MenuImageOrigin_CenterCenter,
 				Vector2.One,
 				0.0f );
-			menu1.Selected += OnSelectMenu;
-			m_menuEntryList.Add( menu1 );
-
-			menuPos.Y += 100;
-			tex1 = m_contentManager.Load<Texture2D>( "img/menu/how_to_direct_1" );
-			tex2 = m_contentManager.Load<Texture2D>( "img/menu/how_to_direct_2" );
-			MenuEntry menu2 = new MenuEntry( tex1, 
-				tex2,
-				menuPos,
-				eMenuImageOrigin.MenuImageOrigin_CenterCenter,
-				Vector2.One,
-				0.0f );
-			menu2.Selected += OnSelectMenu;
-			m_menuEntryList.Add( menu2 );
+			fatiEntry.Selected += OnSelectMenu;
+			m_menuEntryList.Add( fatiEntry );
 
 			menuPos.Y += 100;
-			tex1 = m_contentManager.Load<Texture2D>( "img/menu/how_to_light_1" );
-			tex2 = m_contentManager.Load<Texture2D>( "img/menu/how_to_light_2" );
-			MenuEntry menu3 = new MenuEntry( tex1, 
-				tex2,
+			normalTex = m_contentManager.Load<Texture2D>( "img/menu/how_to_direct_1" );
+			selectTex = m_contentManager.Load<Texture2D>( "img/menu/how_to_direct_2" );
+			MenuEntry directEntry = new MenuEntry( normalTex, 
+				selectTex,
 				menuPos,
 				eMenuImageOrigin.MenuImageOrigin_CenterCenter,
 				Vector2.One,
 				0.0f );
-			menu3.Selected += OnSelectMenu;
-			m_menuEntryList.Add( menu3 );
+			directEntry.Selected += OnSelectMenu;
+			m_menuEntryList.Add( directEntry );
 
 			menuPos.Y += 100;
-			tex1 = m_contentManager.Load<Texture2D>( "img/menu/how_to_gold_1" );
-			tex2 = m_contentManager.Load<Texture2D>( "img/menu/how_to_gold_2" );
-			MenuEntry menu4 = new MenuEntry( tex1, 
-				tex2,
+			normalTex = m_contentManager.Load<Texture2D>( "img/menu/how_to_light_1" );
+			selectTex = m_contentManager.Load<Texture2D>( "img/menu/how_to_light_2" );
+			MenuEntry lightEntry = new MenuEntry( normalTex, 
+				selectTex,
 				menuPos,
 				eMenuImageOrigin.MenuImageOrigin_CenterCenter,
 				Vector2.One,
 				0.0f );
-			menu4.Selected += OnSelectMenu;
-			m_menuEntryList.Add( menu4 );
+			lightEntry.Selected += OnSelectMenu;
+			m_menuEntryList.Add( lightEntry );
 
 			menuPos.Y += 100;
-			tex1 = m_contentManager.Load<Texture2D>( "img/menu/how_to_enemy_1" );
-			tex2 = m_contentManager.Load<Texture2D>( "img/menu/how_to_enemy_2" );
-			MenuEntry menu5 = new MenuEntry( tex1, 
-				tex2,
+			normalTex = m_contentManager.Load<Texture2D>( "img/menu/how_to_gold_1" );
+			selectTex = m_contentManager.Load<Texture2D>( "img/menu/how_to_gold_2" );
+			MenuEntry goldEntry = new MenuEntry( normalTex, 
+				selectTex,
 				menuPos,
 				eMenuImageOrigin.MenuImageOrigin_CenterCenter,
 				Vector2.One,
 				0.0f );
-			menu5.Selected += OnSelectMenu;
-			m_menuEntryList.Add( menu5 );
+			goldEntry.Selected += OnSelectMenu;
+			m_menuEntryList.Add( goldEntry );
+
+			menuPos.Y += 100;
+			normalTex = m_contentManager.Load<Texture2D>( "img/menu/how_to_enemy_1" );
+			selectTex = m_contentManager.Load<Texture2D>( "img/menu/how_to_enemy_2" );
+			MenuEntry enemyEntry = new MenuEntry( normalTex, 
+				selectTex,
+				menuPos,
+				eMenuImageOrigin.MenuImageOrigin_CenterCenter,
+				Vector2.One,
+				0.0f );
+			enemyEntry.Selected += OnSelectMenu;
+			m_menuEntryList.Add( enemyEntry );
 
 			this.ButtonHelp.LoadContent( m_contentManager );
 			long buttonFlg = (long)eButtonHelpImageId.ButtonHelpImageId_A |

@@ -37,7 +37,7 @@ namespace Belsatia
             m_stageFooter.LoadContent(m_contentManager);
 
             ButtonHelp.LoadContent(m_contentManager);
-            long eId = (long)(eButtonHelpImageId.ButtonHelpImageId_A
+            long buttonHelpIdMask = (long)(eButtonHelpImageId.ButtonHelpImageId_A
                                    | eButtonHelpImageId.ButtonHelpImageId_B
                                    | eButtonHelpImageId.ButtonHelpImageId_DPad_LR);
             string[] sMassage =
@@ -46,7 +46,7 @@ namespace Belsatia
                 ButtonHelpMessage.buttonHelp[(int)eButtonHelpMessageId.ButtonHelpMessageId_Start],
                 ButtonHelpMessage.buttonHelp[(int)eButtonHelpMessageId.ButtonHelpMessageId_Back],
             };
-            ButtonHelp.SetButtonHelpInfo(eId, sMassage);
+            ButtonHelp.SetButtonHelpInfo(buttonHelpIdMask, sMassage);
 
         }
 

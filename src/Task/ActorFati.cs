@@ -178,7 +178,7 @@ namespace Belsatia {
 						}
 
 						arrow.SetUnDispArrow();
-						m_eMoveDirect = (eActorMoveDirect)arrow.m_nPublic_Z;
+						m_eMoveDirect = (eActorMoveDirect)arrow.m_nArrowMoveDirect;
 						short nDeg = DIRECT_DEGREE_TBL[(short)((int)m_eMoveDirect)];
 						if( m_nDirectDegree == nDeg ) return; //同一方向は無視する
 						CalcRotateStanby( nDeg );
@@ -209,11 +209,11 @@ namespace Belsatia {
 					break;
 				case eHitAttr.HitAttr_MapShadow:
 					{
-						MapObjectBase pMapObjectBasepSrc = (MapObjectBase)dstHitTask.Task;
+						MapObjectBase shadowObject = (MapObjectBase)dstHitTask.Task;
 						int x = (int)m_worldPos.X;
 						int y = (int)m_worldPos.Y;
-						int ax = (int)pMapObjectBasepSrc.WorldPos.X;
-						int ay = (int)pMapObjectBasepSrc.WorldPos.Y;
+						int ax = (int)shadowObject.WorldPos.X;
+						int ay = (int)shadowObject.WorldPos.Y;
 						this.m_isShadow = true;
 						switch ( m_eMoveDirect ) {
 							case eActorMoveDirect.ActorMoveDirect_North:

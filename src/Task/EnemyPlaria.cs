@@ -153,7 +153,7 @@ namespace Belsatia {
 							m_worldPos.Y - m_moveVct.Y, 
 							m_worldPos.Z );
 						arrow.SetUnDispArrow();
-						m_eMoveDirect = (eActorMoveDirect)arrow.m_nPublic_Z;
+						m_eMoveDirect = (eActorMoveDirect)arrow.m_nArrowMoveDirect;
 						short nDeg = DIRECT_DEGREE_TBL[(short)((int)m_eMoveDirect)];
 						if( m_nDirectDegree == nDeg ) return; //同一方向は無視する
 						CalcRotateStanby( nDeg );

@@ -74,8 +74,8 @@ namespace Belsatia
             // クレジット背景テクスチャロード
             for (short idx = 0; idx < m_texTbl.Length; idx++)
             {
-                string fileeName = "img/bg/credit_bg_" + (idx + 1);
-                m_texTbl[idx] = m_contentManager.Load<Texture2D>(fileeName);
+                string fileName = "img/bg/credit_bg_" + (idx + 1);
+                m_texTbl[idx] = m_contentManager.Load<Texture2D>(fileName);
             }
 
             m_backGround.Texture = m_texTbl[m_nTextureIdx];

@@ -91,9 +91,9 @@ namespace Belsatia
         public void Draw(SpriteBatch spriteBatch)
         {
             // ステージフッター情報を表示します
-            foreach (StageSelectFooterObjectTask objectTakk in m_stageImageTbl)
+            foreach (StageSelectFooterObjectTask objectTask in m_stageImageTbl)
             {
-                objectTakk.Draw(spriteBatch);
+                objectTask.Draw(spriteBatch);
             }
 
             // ステージ選択カーソル情報を表示します

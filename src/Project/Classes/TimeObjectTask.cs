@@ -9,7 +9,7 @@ namespace Belsatia
 {
     public class TimeObjectTask : NumberObjectTaskBase
     {
-        private static readonly int SCORE_WIDTH = 25;
+        private static readonly int TIME_WIDTH = 25;
 
         //-----------------------------------------------------------------------------
         // Name : TimeObjectTask () (在ｏｖｅ賄冕)
@@ -28,7 +28,7 @@ namespace Belsatia
         public override void LoadContent(ContentManager content)
         {
             m_tex = content.Load<Texture2D>("img/str/str_num_time");
-            m_rect = new Rectangle(0, 0, SCORE_WIDTH, m_tex.Height);
+            m_rect = new Rectangle(0, 0, TIME_WIDTH, m_tex.Height);
         }
 
         //-----------------------------------------------------------------------------
@@ -39,7 +39,7 @@ namespace Belsatia
         {
             base.SetDispNumber(number);
             // 表示したい数値に対応するエリアを取得する
-            m_rect = new Rectangle(SCORE_WIDTH * m_nNumberValue, 0, SCORE_WIDTH, m_rect.Height);
+            m_rect = new Rectangle(TIME_WIDTH * m_nNumberValue, 0, TIME_WIDTH, m_rect.Height);
         }
     }
 }

@@ -49,7 +49,7 @@ namespace Belsatia
 
         List<short> m_difficultList;        // ステージ難易度
 
-        static readonly int START_WIDTH = 30;
+        static readonly int STAR_WIDTH = 30;
         #endregion
 
         #region プロパティ
@@ -146,7 +146,7 @@ namespace Belsatia
             m_starBasePos = new Vector2(900, 248);
             m_stageStar.Texture = content.Load<Texture2D>("img/system/select_diff_star");
             m_stageStar.Pos = m_starBasePos;
-            m_stageStar.Rect = new Rectangle(0, 0, START_WIDTH, m_stageStar.Rect.Height);
+            m_stageStar.Rect = new Rectangle(0, 0, STAR_WIDTH, m_stageStar.Rect.Height);
             m_stageStar.Origin = new Vector2(
                 m_stageStar.Rect.Width / 2.0f,
                 m_stageStar.Rect.Height / 2.0f);
@@ -221,7 +221,7 @@ namespace Belsatia
             for (short i = 0; i < 9; ++i)
             {
                 // ベースの四角
-                Vector2 newPos = new Vector2(m_starBasePos.X + START_WIDTH * i,
+                Vector2 newPos = new Vector2(m_starBasePos.X + STAR_WIDTH * i,
                         m_starBasePos.Y);
 
                 Rectangle rect = m_stageStar.Rect;
@@ -234,7 +234,7 @@ namespace Belsatia
 
                         if ((i + 1) <= difficult)
                         {
-                            rect = new Rectangle(START_WIDTH, 0, START_WIDTH, rect.Height);
+                            rect = new Rectangle(STAR_WIDTH, 0, STAR_WIDTH, rect.Height);
                         }
                     }
                 }
