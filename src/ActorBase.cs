@@ -246,7 +246,7 @@ namespace Belsatia
                     {
                         effect.AmbientLightColor = basicEffect.AmbientLightColor;
                         effect.LightEnabled = true;
-                        effect.EnabledLights = default(EnabledLights);
+                        effect.EnabledLights = EnabledLights.One;
                         effect.PointLights[0].Color = Vector3.One;
 
                         Vector3 pos = basicEffect.DirectionalLight0.Direction;

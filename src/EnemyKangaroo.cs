@@ -202,9 +202,9 @@ namespace Belsatia
             this.m_eMoveState = eActoreMoveState.ActoreMoveState_Rotate;
             int newDirect = (int)this.m_eMoveDirect;
             newDirect++;
-            if (4 <= newDirect)
+            if ((int)eActorMoveDirect.ActorMoveDirect_MAX <= newDirect)
             {
-                newDirect = 0;
+                newDirect = (int)eActorMoveDirect.ActorMoveDirect_North;
             }
             short newDirectDegree = DIRECT_DEGREE_TBL[newDirect];
 

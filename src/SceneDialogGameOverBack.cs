@@ -35,9 +35,9 @@ namespace Belsatia{
             m_message.Origin = new Vector2(m_message.Rect.Width / 2.0f, m_message.Rect.Height / 2.0f);
             m_message.Pos = new Vector2(Common.SCREEN_HALF_WIDTH, MESSAGE_POS_Y);
             ButtonHelp.LoadContent(m_contentManager);
-            long nMask = 65537L;
-            string[] sMessage = { ButtonHelpMessage.buttonHelp[6],
-                                  ButtonHelpMessage.buttonHelp[0] };
+            long nMask = (long)(eButtonHelpImageId.ButtonHelpImageId_A | eButtonHelpImageId.ButtonHelpImageId_DPad_UD);
+            string[] sMessage = { ButtonHelpMessage.buttonHelp[(int)eButtonHelpMessageId.ButtonHelpMessageId_Move],
+                                  ButtonHelpMessage.buttonHelp[(int)eButtonHelpMessageId.ButtonHelpMessageId_Decide] };
             ButtonHelp.SetButtonHelpInfo(nMask, sMessage);
         }
 

@@ -40,7 +40,7 @@ namespace Belsatia
             long buttonHelpIdMask;
             string[] helpMessage;
 
-            buttonHelpIdMask = 0x10011L;
+            buttonHelpIdMask = (long)(eButtonHelpImageId.ButtonHelpImageId_A | eButtonHelpImageId.ButtonHelpImageId_B | eButtonHelpImageId.ButtonHelpImageId_DPad_UD);
             helpMessage = new string[] {
                 ButtonHelpMessage.buttonHelp[(int)eButtonHelpMessageId.ButtonHelpMessageId_Select],
                 ButtonHelpMessage.buttonHelp[(int)eButtonHelpMessageId.ButtonHelpMessageId_Decide],

@@ -62,7 +62,7 @@ namespace Belsatia
         /// </summary>
         public void Init( ContentManager content )
         {
-            m_model = new SkinnedModel[4];
+            m_model = new SkinnedModel[(int)eActorId.EnemyId_MAX];
 
             for( int i=0; i<m_model.Length; ++i )
             {

@@ -30,8 +30,8 @@ namespace Belsatia
         /// </summary>
         public LightObjectTask()
         {
-            m_posTbl = new Vector2[4];
-            m_texTbl = new Texture2D[4];
+            m_posTbl = new Vector2[(int)eLightPosDirect.LightPosDirect_MAX];
+            m_texTbl = new Texture2D[(int)eLightPosDirect.LightPosDirect_MAX];
             m_color = Color.White;
             m_isFade = false;
         }

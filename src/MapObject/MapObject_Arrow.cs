@@ -67,19 +67,19 @@ namespace Belsatia
                 //Q.Uメッシュ用の回転処理
                 case eArrowDirect.ArrowDirect_UP:
                     m_fYaw = MathHelper.ToRadians(180.0f);
-                    m_nArrowMoveDirect = 0;
+                    m_nArrowMoveDirect = (int)eActorMoveDirect.ActorMoveDirect_North;
                     break;
                 case eArrowDirect.ArrowDirect_DOWN:
                     m_fYaw = MathHelper.ToRadians(0.0f);
-                    m_nArrowMoveDirect = 2;
+                    m_nArrowMoveDirect = (int)eActorMoveDirect.ActorMoveDirect_South;
                     break;
                 case eArrowDirect.ArrowDirect_LEFT:
                     m_fYaw = MathHelper.ToRadians(-90.0f);
-                    m_nArrowMoveDirect = 1;
+                    m_nArrowMoveDirect = (int)eActorMoveDirect.ActorMoveDirect_West;
                     break;
                 case eArrowDirect.ArrowDirect_RIGHT:
                     m_fYaw = MathHelper.ToRadians(90.0f);
-                    m_nArrowMoveDirect = 3;
+                    m_nArrowMoveDirect = (int)eActorMoveDirect.ActorMoveDirect_East;
                     break;
 
                 default:

@@ -85,13 +85,13 @@ namespace Belsatia
 
             // ボタンヘルプの作成
             ButtonHelp.LoadContent(m_contentManager);
-            long button = 268501009L;
+            long button = (long)(eButtonHelpImageId.ButtonHelpImageId_A | eButtonHelpImageId.ButtonHelpImageId_B | eButtonHelpImageId.ButtonHelpImageId_DPad_UD | eButtonHelpImageId.ButtonHelpImageId_BACK);
             string[] msg =
             {
-                    ButtonHelpMessage.buttonHelp[6],
-                    ButtonHelpMessage.buttonHelp[8],
-                    ButtonHelpMessage.buttonHelp[1],
-                    ButtonHelpMessage.buttonHelp[10]
+                    ButtonHelpMessage.buttonHelp[(int)eButtonHelpMessageId.ButtonHelpMessageId_Move],
+                    ButtonHelpMessage.buttonHelp[(int)eButtonHelpMessageId.ButtonHelpMessageId_Select],
+                    ButtonHelpMessage.buttonHelp[(int)eButtonHelpMessageId.ButtonHelpMessageId_Cancel],
+                    ButtonHelpMessage.buttonHelp[(int)eButtonHelpMessageId.ButtonHelpMessageId_AllDefault]
             };
             ButtonHelp.SetButtonHelpInfo(button, msg);
 
@@ -205,13 +205,13 @@ namespace Belsatia
                         m_mode = eOptionMode.OptionMode_Top;
                         GameManagerRef.SoundManager.PlaySE(Common.SE_CANCEL);
 
-                        long button = 268501009L;
+                        long button = (long)(eButtonHelpImageId.ButtonHelpImageId_A | eButtonHelpImageId.ButtonHelpImageId_B | eButtonHelpImageId.ButtonHelpImageId_DPad_UD | eButtonHelpImageId.ButtonHelpImageId_BACK);
                         String[] msg =
                         {
-                                ButtonHelpMessage.buttonHelp[6],
-                                ButtonHelpMessage.buttonHelp[8],
-                                ButtonHelpMessage.buttonHelp[1],
-                                ButtonHelpMessage.buttonHelp[10]
+                                ButtonHelpMessage.buttonHelp[(int)eButtonHelpMessageId.ButtonHelpMessageId_Move],
+                                ButtonHelpMessage.buttonHelp[(int)eButtonHelpMessageId.ButtonHelpMessageId_Select],
+                                ButtonHelpMessage.buttonHelp[(int)eButtonHelpMessageId.ButtonHelpMessageId_Cancel],
+                                ButtonHelpMessage.buttonHelp[(int)eButtonHelpMessageId.ButtonHelpMessageId_AllDefault]
                         };
                         ButtonHelp.SetButtonHelpInfo(button, msg);
                     }
@@ -250,13 +250,13 @@ namespace Belsatia
                         m_mode = eOptionMode.OptionMode_Top;
                         GameManagerRef.SoundManager.PlaySE(Common.SE_CANCEL);
 
-                        long button = 268501009L;
+                        long button = (long)(eButtonHelpImageId.ButtonHelpImageId_A | eButtonHelpImageId.ButtonHelpImageId_B | eButtonHelpImageId.ButtonHelpImageId_DPad_UD | eButtonHelpImageId.ButtonHelpImageId_BACK);
                         String[] msg =
                         {
-                                ButtonHelpMessage.buttonHelp[6],
-                                ButtonHelpMessage.buttonHelp[8],
-                                ButtonHelpMessage.buttonHelp[1],
-                                ButtonHelpMessage.buttonHelp[10]
+                                ButtonHelpMessage.buttonHelp[(int)eButtonHelpMessageId.ButtonHelpMessageId_Move],
+                                ButtonHelpMessage.buttonHelp[(int)eButtonHelpMessageId.ButtonHelpMessageId_Select],
+                                ButtonHelpMessage.buttonHelp[(int)eButtonHelpMessageId.ButtonHelpMessageId_Cancel],
+                                ButtonHelpMessage.buttonHelp[(int)eButtonHelpMessageId.ButtonHelpMessageId_AllDefault]
                         };
                         ButtonHelp.SetButtonHelpInfo(button, msg);
                     }
@@ -307,11 +307,11 @@ namespace Belsatia
         {
             m_mode = eOptionMode.OptionMode_BGM;
 
-            long button = 1048592L;
+            long button = (long)(eButtonHelpImageId.ButtonHelpImageId_B | eButtonHelpImageId.ButtonHelpImageId_DPad_LR);
             String[] msg =
             {
-                    ButtonHelpMessage.buttonHelp[8],
-                    ButtonHelpMessage.buttonHelp[5]
+                    ButtonHelpMessage.buttonHelp[(int)eButtonHelpMessageId.ButtonHelpMessageId_Select],
+                    ButtonHelpMessage.buttonHelp[(int)eButtonHelpMessageId.ButtonHelpMessageId_Back]
             };
             ButtonHelp.SetButtonHelpInfo(button, msg);
         }
@@ -320,11 +320,11 @@ namespace Belsatia
         {
             m_mode = eOptionMode.OptionMode_SE;
 
-            long button = 1048592L;
+            long button = (long)(eButtonHelpImageId.ButtonHelpImageId_B | eButtonHelpImageId.ButtonHelpImageId_DPad_LR);
             String[] msg =
             {
-                    ButtonHelpMessage.buttonHelp[8],
-                    ButtonHelpMessage.buttonHelp[5]
+                    ButtonHelpMessage.buttonHelp[(int)eButtonHelpMessageId.ButtonHelpMessageId_Select],
+                    ButtonHelpMessage.buttonHelp[(int)eButtonHelpMessageId.ButtonHelpMessageId_Back]
             };
             ButtonHelp.SetButtonHelpInfo(button, msg);
         }

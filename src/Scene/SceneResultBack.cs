@@ -330,8 +330,8 @@ namespace Belsatia
                         if ( m_timer.CheckTimer() )
                         {
                             m_eMode = eResultMode.ResultMode_WaitInput;
-                            long buttonFunc = 1;
-                            string[] msg = { ButtonHelpMessage.buttonHelp[4] };
+                            long buttonFunc = (long)eButtonHelpImageId.ButtonHelpImageId_A;
+                            string[] msg = { ButtonHelpMessage.buttonHelp[(int)eButtonHelpMessageId.ButtonHelpMessageId_Next] };
                             ButtonHelp.SetButtonHelpInfo(buttonFunc, msg);
                         }
                     }

@@ -35,7 +35,7 @@ namespace Belsatia {
 		public override void SetModelData( SkinnedModel model ) {
 			m_model = model;
 			m_animationController = new AnimationController( m_model.SkeletonBones );
-			SetAnimationData( FATI_ACTION_LIST[0] );
+			SetAnimationData( FATI_ACTION_LIST[(int)eFatiAction.FatiAction_Walk] );
 			m_scale_v3 = new Vector3( Common.ENEMY_SCALE );
 			m_fSpeed = 0.25f;
 			SetMoveDirect( m_eMoveDirect );

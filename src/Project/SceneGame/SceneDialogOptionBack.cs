@@ -40,7 +40,7 @@ namespace Belsatia
 
             ButtonHelp.LoadContent(m_contentManager);
 
-            long buttonHelpIdMask = 65553L;
+            long buttonHelpIdMask = (long)(eButtonHelpImageId.ButtonHelpImageId_A | eButtonHelpImageId.ButtonHelpImageId_B | eButtonHelpImageId.ButtonHelpImageId_DPad_UD);
 
             string[] helpMessage = new string[]{ButtonHelpMessage.buttonHelp[(short)eButtonHelpMessageId.ButtonHelpMessageId_Select], 
                 ButtonHelpMessage.buttonHelp[(short)eButtonHelpMessageId.ButtonHelpMessageId_Decide], 

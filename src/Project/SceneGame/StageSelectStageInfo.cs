@@ -108,8 +108,8 @@ namespace Belsatia
 
 
             // 選択ステージ画像
-            m_stageImageTextureTbl = new Texture2D[9];
-            m_stageNameTextureTbl = new Texture2D[9];
+            m_stageImageTextureTbl = new Texture2D[Common.MAX_STAGE_NUM];
+            m_stageNameTextureTbl = new Texture2D[Common.MAX_STAGE_NUM];
             for (short i = 0; i < m_stageImageTextureTbl.Length; ++i)
             {
                 string str1 = "img/system/select_image_" + (i + 1);
