@@ -178,10 +178,6 @@ namespace Belsatia
                     break;
 
                 case eHitAttr.HitAttr_MapShadow:
-                    MapObjectBase mapObj;
-
-                    mapObj = (MapObjectBase)dstHitTask.Task;
-
                     m_isShadow = true;
                     m_fSpeed = MOVE_SPEED / 2.0f;
                     ChangeMoveDirect(this.m_eMoveDirect);

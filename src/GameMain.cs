@@ -23,8 +23,8 @@ namespace Belsatia
             GraphicsDeviceManager graphicsMgr = new GraphicsDeviceManager(this);
             Content.RootDirectory = "Content";
 
-            graphicsMgr.PreferredBackBufferWidth = (int)Common.SCREEN_WIDTH;
-            graphicsMgr.PreferredBackBufferHeight = (int)Common.SCREEN_HEIGHT;
+            graphicsMgr.PreferredBackBufferWidth = Common.SCREEN_WIDTH;
+            graphicsMgr.PreferredBackBufferHeight = Common.SCREEN_HEIGHT;
             Window.Title = Common.GAME_NAME;
 
             m_gameManager = new GameManager(this);

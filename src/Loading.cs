@@ -126,7 +126,7 @@ namespace Belsatia
                     {
                         m_eMode = eLoadingMode.LoadingMode_FadeIn_End;
                     }
-                    if (m_isSoundFade) GameManagerRef.SoundManager.VOLUME_BGM = (1.00f - ((float)TransitionAlpha / 255.00f)) * m_fBGMVolume;
+                    if (m_isSoundFade) GameManagerRef.SoundManager.VOLUME_BGM = (1.00f - (TransitionAlpha / 255.00f)) * m_fBGMVolume;
                     break;
 
                 case eLoadingMode.LoadingMode_FadeIn_End:

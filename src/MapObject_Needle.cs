@@ -76,8 +76,8 @@ namespace Belsatia
         public void SetMove(float fRadian)
         {
             m_fSpeed = 0.75f;
-            m_moveVct.X = (float)Math.Sin((double)fRadian) * m_fSpeed;
-            m_moveVct.Y = (float)Math.Cos((double)fRadian) * m_fSpeed;
+            m_moveVct.X = (float)Math.Sin(fRadian) * m_fSpeed;
+            m_moveVct.Y = (float)Math.Cos(fRadian) * m_fSpeed;
             if (Math.Abs(m_moveVct.X) < 0.001f) m_moveVct.X = 0.0f;
             if (Math.Abs(m_moveVct.Y) < 0.001f) m_moveVct.Y = 0.0f;
         }

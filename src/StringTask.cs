@@ -57,7 +57,7 @@ namespace Belsatia
 
             Vector2 textSize = m_spriteFont.MeasureString(text);
             m_rect = new Rectangle(0, 0, (int)(textSize.X+0.5f), (int)(textSize.Y+0.5f));
-            m_origin = new Vector2((float)(m_rect.Width / 2.0f), (float)(m_rect.Height / 2.0f));
+            m_origin = new Vector2(m_rect.Width / 2.0f, m_rect.Height / 2.0f);
         }
 
         /// <summary>

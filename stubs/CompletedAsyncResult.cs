@@ -50,8 +50,7 @@ namespace XnaStubs
         /// <summary>Gets the value of a result made by <paramref name="owner"/>.</summary>
         public static object End(object owner, IAsyncResult result)
         {
-            var done = (CompletedAsyncResult)result;
-            return done.Value;
+            return ((CompletedAsyncResult)result).Value;
         }
     }
 }

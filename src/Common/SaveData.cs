@@ -73,7 +73,7 @@ namespace Belsatia
         public SaveData()
         {
             // ステージデータ作成
-            m_socreData = new ScoreData[(int)Common.MAX_STAGE_NUM];
+            m_socreData = new ScoreData[Common.MAX_STAGE_NUM];
             for( int i=0; i<m_socreData.Length; ++i)
             {
                 m_socreData[i] = new ScoreData();

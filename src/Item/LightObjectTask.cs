@@ -78,12 +78,12 @@ namespace Belsatia
             {
                 if (m_isAlphaMAX)
                 {
-                    m_color.A = (byte)245;
+                    m_color.A = 245;
                     m_isAlphaMAX = false;
                 }
                 else
                 {
-                    m_color.A = (byte)255;
+                    m_color.A = 255;
                     m_isAlphaMAX = true;
                 }
 
@@ -105,7 +105,7 @@ namespace Belsatia
         {
             Texture = m_texTbl[(int)GameData.Instance.LightDirect];
             Pos = m_posTbl[(int)GameData.Instance.LightDirect];
-            m_color.A = (byte)0;
+            m_color.A = 0;
             m_isFade = true;
         }
     }

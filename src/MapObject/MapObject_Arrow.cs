@@ -88,10 +88,9 @@ namespace Belsatia
 
             //位置情報を更新
             m_worldPos = pos;
-            Vector3 ans = new Vector3(m_worldPos.X, m_worldPos.Z, m_worldPos.Y);
 
             //行列群の作成
-            Matrix translationMatrix = Matrix.CreateTranslation(ans);
+            Matrix translationMatrix = Matrix.CreateTranslation(new Vector3(m_worldPos.X, m_worldPos.Z, m_worldPos.Y));
             Matrix rotationMatrix = Matrix.CreateFromYawPitchRoll(m_fYaw, m_fPitch, m_fRoll);
             Matrix scaleMatrix = Matrix.CreateScale(m_scale_v3);
 

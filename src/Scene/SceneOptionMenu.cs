@@ -346,28 +346,19 @@ namespace Belsatia
         private int GetVolumeValue(float fVolume)
         {
             fVolume = (fVolume * 100) / 20;
-            int nVolume = (int)fVolume;
-            return nVolume;
+            return (int)fVolume;
         }
 
         private void SetBGMVolume(int volume)
         {
-            float fVol;
-
             //念のため小数点を指定
-            fVol = (float)(volume * 20) / 100.0f;
-
-            GameManagerRef.SoundManager.VOLUME_BGM = fVol;
+            GameManagerRef.SoundManager.VOLUME_BGM = (float)(volume * 20) / 100.0f;
         }
 
         private void SetSEVolume(int volume)
         {
-            float fVol;
-
             //念のため小数点を指定
-            fVol = (float)(volume * 20) / 100.0f;
-
-            GameManagerRef.SoundManager.VOLUME_SE = fVol;
+            GameManagerRef.SoundManager.VOLUME_SE = (float)(volume * 20) / 100.0f;
         }
 
         private void SetExitScreen()

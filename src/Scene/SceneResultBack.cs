@@ -64,10 +64,10 @@ namespace Belsatia
             {
                 m_resultItem[i] = new ObjectTask();
             }
-            m_resultScoreTbl = new ScoreObjectTask[(int)Common.MAX_SCORE_COUNT];
-            m_resultUsedArrowTbl = new ScoreObjectTask[(int)Common.MAX_SCORE_COUNT];
-            m_resultMovedLightTbl = new ScoreObjectTask[(int)Common.MAX_SCORE_COUNT];
-            m_resultStageTimeTbl = new ScoreObjectTask[(int)Common.MAX_STAGE_TIME_COUNT];
+            m_resultScoreTbl = new ScoreObjectTask[Common.MAX_SCORE_COUNT];
+            m_resultUsedArrowTbl = new ScoreObjectTask[Common.MAX_SCORE_COUNT];
+            m_resultMovedLightTbl = new ScoreObjectTask[Common.MAX_SCORE_COUNT];
+            m_resultStageTimeTbl = new ScoreObjectTask[Common.MAX_STAGE_TIME_COUNT];
             m_resultRank = new ResultRank();
             m_timer = new Time();
 

@@ -129,7 +129,7 @@ namespace Belsatia {
 		/// <param name="e"></param>
 		void OnSelectMenu( object sender, PlayerIndexEventArgs e ) {
 			GameManagerRef.AddScene(
-				new SceneDialogTutorialBack((int)m_nSelectedEntry),
+				new SceneDialogTutorialBack(m_nSelectedEntry),
 				null );
 		}
 	}

@@ -31,7 +31,7 @@ namespace Belsatia
         public override void LoadContent()
         {
             m_contentManager = new ContentManager(
-				((GameComponent)GameManagerRef).Game.Services, "Content");
+				GameManagerRef.Game.Services, "Content");
 
             m_stageInfo.LoadContent(m_contentManager);
             m_stageFooter.LoadContent(m_contentManager);

@@ -29,7 +29,6 @@ namespace Belsatia
             m_rect.X = SCORE_WIDTH * m_nNumberValue;
             m_rect.Y = 0;
             m_rect.Width = SCORE_WIDTH;
-            m_rect.Height = m_rect.Height;
         }
     }
 }

@@ -63,7 +63,7 @@ namespace Belsatia {
 						else {
 							m_nDirectDegree += (short)(m_nRotateSpeed * m_nRotateDirect);
 							m_nDirectDegree = Common.CalcDegree( m_nDirectDegree );
-							m_fYaw = MathHelper.ToRadians( (float)m_nDirectDegree );
+							m_fYaw = MathHelper.ToRadians( m_nDirectDegree );
 						}
 					}
 					break;
@@ -91,7 +91,7 @@ namespace Belsatia {
 							if( m_nDirectDegree >= 360 ) {
 								m_nDirectDegree = 0;
 							}
-							m_fYaw = MathHelper.ToRadians( (float)m_nDirectDegree );
+							m_fYaw = MathHelper.ToRadians( m_nDirectDegree );
 						}
 					}
 					break;
@@ -179,7 +179,7 @@ namespace Belsatia {
 
 						arrow.SetUnDispArrow();
 						m_eMoveDirect = (eActorMoveDirect)arrow.m_nArrowMoveDirect;
-						short nDeg = DIRECT_DEGREE_TBL[(short)((int)m_eMoveDirect)];
+						short nDeg = DIRECT_DEGREE_TBL[(int)m_eMoveDirect];
 						if( m_nDirectDegree == nDeg ) return; //同一方向は無視する
 						CalcRotateStanby( nDeg );
 						m_eMoveState = eActoreMoveState.ActoreMoveState_Rotate;
@@ -244,7 +244,7 @@ namespace Belsatia {
 		void CalcDamage() {
 			m_eMoveState = eActoreMoveState.ActoreMoveState_Damage;
 			m_nDirectDegree = 0; //北方を向く
-			m_fYaw = MathHelper.ToDegrees( (float)m_nDirectDegree );
+			m_fYaw = MathHelper.ToDegrees( m_nDirectDegree );
 			m_hitTask.IsVisible = false;
 			SetAnimationData( FATI_ACTION_LIST[(int)eFatiAction.FatiAction_Sad] );
 			m_animationController.LoopEnabled = false;

@@ -43,7 +43,7 @@ namespace Belsatia {
 						else {
 							m_nDirectDegree += (short)(m_nRotateSpeed * m_nRotateDirect);
 							m_nDirectDegree = Common.CalcDegree( m_nDirectDegree );
-							m_fYaw = MathHelper.ToRadians( (float)m_nDirectDegree );
+							m_fYaw = MathHelper.ToRadians( m_nDirectDegree );
 						}
 					}
 					break;
@@ -154,7 +154,7 @@ namespace Belsatia {
 							m_worldPos.Z );
 						arrow.SetUnDispArrow();
 						m_eMoveDirect = (eActorMoveDirect)arrow.m_nArrowMoveDirect;
-						short nDeg = DIRECT_DEGREE_TBL[(short)((int)m_eMoveDirect)];
+						short nDeg = DIRECT_DEGREE_TBL[(int)m_eMoveDirect];
 						if( m_nDirectDegree == nDeg ) return; //同一方向は無視する
 						CalcRotateStanby( nDeg );
 						m_eMoveState = eActoreMoveState.ActoreMoveState_Rotate;

@@ -61,28 +61,26 @@ namespace Belsatia
             {
                 foreach (BasicEffect effect in mesh.Effects)
                 {
-                    BasicEffect trueEffect = (BasicEffect)effect;
-					
-                    trueEffect.View = camera.View;
-                    trueEffect.Projection = camera.Projection;
-                    trueEffect.World = m_worldMatrix;
+                    effect.View = camera.View;
+                    effect.Projection = camera.Projection;
+                    effect.World = m_worldMatrix;
 
                     // ノーマルマップを作成してないと、スペキュラが映ってしまうから設定必要
-                    trueEffect.LightingEnabled = true;
-                    trueEffect.EnableDefaultLighting();
-                    trueEffect.DirectionalLight1.Enabled = false;
-                    trueEffect.DirectionalLight2.Enabled = false;
+                    effect.LightingEnabled = true;
+                    effect.EnableDefaultLighting();
+                    effect.DirectionalLight1.Enabled = false;
+                    effect.DirectionalLight2.Enabled = false;
 
                     // ライトは専用のライトを用意
-                    DirectionalLight directionalLight = trueEffect.DirectionalLight0;
+                    DirectionalLight directionalLight = effect.DirectionalLight0;
                     Vector3 direct = new Vector3(m_worldPos.X, m_worldPos.Z, m_worldPos.Y) + basicEffect.DirectionalLight0.Direction;
                     direct.Normalize();
                     directionalLight.Direction = direct;
 
-                    trueEffect.DiffuseColor = basicEffect.DiffuseColor;
-                    trueEffect.AmbientLightColor = basicEffect.AmbientLightColor;
-                    trueEffect.SpecularColor = basicEffect.SpecularColor;
-                    trueEffect.SpecularPower = basicEffect.SpecularPower;
+                    effect.DiffuseColor = basicEffect.DiffuseColor;
+                    effect.AmbientLightColor = basicEffect.AmbientLightColor;
+                    effect.SpecularColor = basicEffect.SpecularColor;
+                    effect.SpecularPower = basicEffect.SpecularPower;
                 }
                 mesh.Draw();
             }

@@ -111,7 +111,7 @@ namespace Belsatia
             // 削除
             for (short t_i = 0; t_i < m_deleteMapObjectList.Count; t_i++)
             {
-                MapObjectBase t_pDeleteMapObject = (MapObjectBase)m_deleteMapObjectList[t_i];
+                MapObjectBase t_pDeleteMapObject = m_deleteMapObjectList[t_i];
                 m_mapObjectList.Remove(t_pDeleteMapObject);
                 t_pDeleteMapObject = null;
             }
@@ -153,8 +153,7 @@ namespace Belsatia
             {
                 return null;
             }
-            MapObjectBase t_mapObjectTask = m_mapObjectList[t_idx];
-            return t_mapObjectTask;
+            return m_mapObjectList[t_idx];
         }
 
         /// <summary>

@@ -145,11 +145,9 @@ namespace Belsatia
             {
                 foreach (BasicEffect effect in mesh.Effects)
                 {
-                    BasicEffect trueEffect = (BasicEffect)effect;
-
-                    trueEffect.View = camera.View;
-                    trueEffect.Projection = camera.Projection;
-                    trueEffect.World = m_worldMatrix;
+                    effect.View = camera.View;
+                    effect.Projection = camera.Projection;
+                    effect.World = m_worldMatrix;
                 }
                 mesh.Draw();
             }

@@ -22,7 +22,7 @@ namespace Belsatia
         public override void Draw( SpriteBatch spriteBatch )
         {
             spriteBatch.Draw(  m_tex, m_pos, m_rect,
-                new Color( (int)m_uAlpha, (int)m_uAlpha, (int)m_uAlpha ),
+                new Color( m_uAlpha, m_uAlpha, m_uAlpha ),
                 m_fRadian, m_origin, m_scale, SpriteEffects.None, m_fDepth);
         }
     }

@@ -112,11 +112,9 @@ namespace Belsatia
             m_stageNameTextureTbl = new Texture2D[Common.MAX_STAGE_NUM];
             for (short i = 0; i < m_stageImageTextureTbl.Length; ++i)
             {
-                string str1 = "img/system/select_image_" + (i + 1);
-                m_stageImageTextureTbl[i] = content.Load<Texture2D>(str1);
+                m_stageImageTextureTbl[i] = content.Load<Texture2D>("img/system/select_image_" + (i + 1));
 
-                string str2 = "img/system/select_name_" + (i + 1);
-                m_stageNameTextureTbl[i] = content.Load<Texture2D>(str2);
+                m_stageNameTextureTbl[i] = content.Load<Texture2D>("img/system/select_name_" + (i + 1));
             }
 
             // ダミー画像
@@ -124,7 +122,7 @@ namespace Belsatia
             m_stageNameDummy = content.Load<Texture2D>("img/system/select_name_dummy");
 
             // 最後に選択したステージID
-            SetStageSelectInfoActive((eStageId)GameData.Instance.CurrentStage);
+            SetStageSelectInfoActive(GameData.Instance.CurrentStage);
 
             // 選択ステージ画像
             m_stageImage.Pos = new Vector2(320, 300);
