@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Belsatia.Tests
 {
-    /// <summary>The stage jobs, each on a small stage of its own read through SceneGameBack.</summary>
+    /// <summary>Playing a stage, each test on a small stage of its own read through SceneGameBack.</summary>
     public class PlayTests
     {
         // the cursor starts on cell (12, 8); Fati walks east along row 8 from (2, 8)

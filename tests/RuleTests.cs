@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Belsatia.Tests
 {
-    /// <summary>The rules the jobs rest on: collisions, frame timers, scene transitions, the clock, the camera and the rank.</summary>
+    /// <summary>The rules the game rests on: collisions, frame timers, scene transitions, the clock, the camera and the rank.</summary>
     public class RuleTests
     {
         /// <summary>A map object that counts the hits it is told of.</summary>

@@ -28,7 +28,7 @@ namespace Belsatia
         ActoreMoveState_Rotate,     //!< ファティの移動状態　回転中
         ActoreMoveState_Damage,     //!< ファティの移動状態　ダメージ
         ActoreMoveState_Damaged,    //!< ファティの移動状態　被ダメージ
-        ActoreMoveState_Goal,       //!< ファティの移動状態　ゴールの移動`(状態損
+        ActoreMoveState_Goal,       //!< ファティの移動状態　ゴールへの移動
         ActoreMoveState_GoalEnd,    //!< ファティの移動状態　移動後の状態
         ActoreMoveState_Stop,       //!< ファティの移動状態　静止中
         ActoreMoveState_MAX,        //!< ファティの状態　MAX

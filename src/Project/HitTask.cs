@@ -10,19 +10,19 @@ namespace Belsatia
         #region プロパティ
 
         /// <summary>
-        /// 半径 (PS_CIRCLE用)
+        /// 半径 (HitType_Circle用)
         /// </summary>
         public float Radius { get; set; }
         /// <summary>
-        /// 四角 (PS_BOX用)
+        /// 四角 (HitType_Squar用)
         /// </summary>
         public Rectangle Squar { get; set; }
         /// <summary>
-        /// 球 (PS_SPHERE用)
+        /// 球 (HitType_Sphere用)
         /// </summary>
         public BoundingSphere Shpere;
         /// <summary>
-        /// 箱 (PS_BOX用)
+        /// 箱 (HitType_Box用)
         /// </summary>
         public BoundingBox Box;
         /// <summary>
@@ -36,7 +36,7 @@ namespace Belsatia
         /// <summary>
         /// ダメージを受ける
         /// or
-        /// レイキャスト用のダミー判定ですHitTask_None
+        /// レイキャスト用のダミー判定ですHitAttr_None
         /// </summary>
         public eHitAttr DstHitAttr { get; set; }
         /// <summary>

@@ -13,7 +13,7 @@ namespace Belsatia
         protected int m_nNumberValue;
 
         //-----------------------------------------------------------------------------
-        // Name : NumberObjectTaskBase () (在ｏｖｅ賄冕)
+        // Name : NumberObjectTaskBase () (constructor)
         // Desc : コンストラクタ
         //-----------------------------------------------------------------------------
         public NumberObjectTaskBase()

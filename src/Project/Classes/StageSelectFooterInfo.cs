@@ -31,7 +31,7 @@ namespace Belsatia
         private StageCursolObject m_cursolObject;                                       // ステージセレクトカーソル表示用オブジェクト
 
         //-----------------------------------------------------------------------------
-        // Name : StageSelectFooterInfo () (在ｏｖｅ賄冕)
+        // Name : StageSelectFooterInfo () (constructor)
         // Desc : ステージセレクト画面で使用する各ステージ選択時のフッター画像情報を管理するクラス
         //-----------------------------------------------------------------------------
         public StageSelectFooterInfo()

@@ -12,7 +12,7 @@ namespace Belsatia
         private static readonly int TIME_WIDTH = 25;
 
         //-----------------------------------------------------------------------------
-        // Name : TimeObjectTask () (在ｏｖｅ賄冕)
+        // Name : TimeObjectTask () (constructor)
         // Desc : コンストラクタ
         //-----------------------------------------------------------------------------
         public TimeObjectTask()

@@ -10,8 +10,8 @@ using Xunit;
 
 namespace Belsatia.Tests
 {
-    /// <summary>One test a job, driving the real game with the keyboard.</summary>
-    public class JobTests
+    /// <summary>The screens and menus around the stages, driving the real game with the keyboard.</summary>
+    public class MenuTests
     {
         [Fact]
         public void StartShowsBootLogoThenTitleWithItsMusic() => GameDriver.Run(driver =>
