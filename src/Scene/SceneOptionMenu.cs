@@ -217,7 +217,7 @@ namespace Belsatia
                     }
                     if (input.IsDirectRepeatAll(DirectData.LEFT) == true)
                     {
-                        (m_nBGMVolumeValue)--;
+                        m_nBGMVolumeValue--;
                         if (m_nBGMVolumeValue < 0)
                         {
                             m_nBGMVolumeValue = 0;
@@ -231,7 +231,7 @@ namespace Belsatia
                     }
                     if (input.IsDirectRepeatAll(DirectData.RIGHT) == true)
                     {
-                        (m_nBGMVolumeValue)++;
+                        m_nBGMVolumeValue++;
                         if (m_nBGMVolumeValue > 10)
                         {
                             m_nBGMVolumeValue = 10;
@@ -262,7 +262,7 @@ namespace Belsatia
                     }
                     if (input.IsDirectRepeatAll(DirectData.LEFT) == true)
                     {
-                        (m_nSEVolumeValue)--;
+                        m_nSEVolumeValue--;
                         if (m_nSEVolumeValue < 0)
                         {
                             m_nSEVolumeValue = 0;
@@ -276,7 +276,7 @@ namespace Belsatia
                     }                    
                     if (input.IsDirectRepeatAll(DirectData.RIGHT) == true)
                     {
-                        (m_nSEVolumeValue)++;
+                        m_nSEVolumeValue++;
                         if (m_nSEVolumeValue > 10)
                         {
                             m_nSEVolumeValue = 10;
