@@ -41,14 +41,14 @@ namespace Belsatia
         /// </summary>
         public override void LoadContent(ContentManager content)
         {
-            m_texTbl[0] = content.Load<Texture2D>("img/game/game_sun_north");
-            m_texTbl[1] = content.Load<Texture2D>("img/game/game_sun_south");
-            m_texTbl[2] = content.Load<Texture2D>("img/game/game_sun_west");
-            m_texTbl[3] = content.Load<Texture2D>("img/game/game_sun_east");
-            m_posTbl[0] = new Vector2(0, 0);
-            m_posTbl[1] = new Vector2(0, Common.SCREEN_HEIGHT - m_texTbl[1].Height);
-            m_posTbl[2] = new Vector2(0, 0);
-            m_posTbl[3] = new Vector2(Common.SCREEN_WIDTH - m_texTbl[3].Width, 0);
+            m_texTbl[(int)eLightPosDirect.LightPosDirect_North] = content.Load<Texture2D>("img/game/game_sun_north");
+            m_texTbl[(int)eLightPosDirect.LightPosDirect_South] = content.Load<Texture2D>("img/game/game_sun_south");
+            m_texTbl[(int)eLightPosDirect.LightPosDirect_West] = content.Load<Texture2D>("img/game/game_sun_west");
+            m_texTbl[(int)eLightPosDirect.LightPosDirect_East] = content.Load<Texture2D>("img/game/game_sun_east");
+            m_posTbl[(int)eLightPosDirect.LightPosDirect_North] = new Vector2(0, 0);
+            m_posTbl[(int)eLightPosDirect.LightPosDirect_South] = new Vector2(0, Common.SCREEN_HEIGHT - m_texTbl[(int)eLightPosDirect.LightPosDirect_South].Height);
+            m_posTbl[(int)eLightPosDirect.LightPosDirect_West] = new Vector2(0, 0);
+            m_posTbl[(int)eLightPosDirect.LightPosDirect_East] = new Vector2(Common.SCREEN_WIDTH - m_texTbl[(int)eLightPosDirect.LightPosDirect_East].Width, 0);
             ChangeLightPos(GameData.Instance.LightDirect);
             m_color = Color.White;
             m_isFade = false;
