@@ -171,6 +171,7 @@ namespace Belsatia
                         {
                             backThreadExit.Set();
                             m_backThread.Join();
+                            backThreadExit.Close();
                         }
                         GameManagerRef.Game.ResetElapsedTime();
                         m_eMode = eLoadingMode.LoadingMode_FadeOut;
@@ -297,7 +298,8 @@ namespace Belsatia
             long ticks = now - lastTime;
             lastTime = now;
             TimeSpan elapsedTime = TimeSpan.FromTicks(ticks * TimeSpan.TicksPerSecond / Stopwatch.Frequency);
-            return new GameTime(m_loadStartTime.TotalGameTime + elapsedTime, elapsedTime);
+            m_loadStartTime = new GameTime(m_loadStartTime.TotalGameTime + elapsedTime, elapsedTime);
+            return m_loadStartTime;
         }
 
         /// <summary>

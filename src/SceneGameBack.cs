@@ -308,6 +308,7 @@ namespace Belsatia
         public override void UnloadContent()
         {
             m_contentManager.Unload();
+            m_effect.Dispose();
 
             ActorManager.Release();
             MapObjectManager.Release();

@@ -153,13 +153,13 @@ namespace Belsatia.Tests
             }
         }
 
-        /// <summary>SpriteBatches still alive on the game's device and not disposed (the device's own resource list).</summary>
-        public int UndisposedSpriteBatches()
+        /// <summary>Resources of type T still alive on the game's device and not disposed (the device's own resource list).</summary>
+        public int Undisposed<T>() where T : GraphicsResource
         {
             var resources = (List<WeakReference>)typeof(GraphicsDevice).GetField("_resources", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game.GraphicsDevice);
             lock (typeof(GraphicsDevice).GetField("_resourcesLock", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game.GraphicsDevice))
             {
-                return resources.Count(r => r.Target is SpriteBatch batch && !batch.IsDisposed);
+                return resources.Count(r => r.Target is T resource && !resource.IsDisposed);
             }
         }
 

@@ -5,6 +5,7 @@ using System.Reflection;
 using Belsatia;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
@@ -96,7 +97,7 @@ namespace Belsatia.Tests
             driver.Frames(1);
             driver.Manager.Draw(new GameTime());
             driver.Manager.Draw(new GameTime());
-            Assert.Equal(0, driver.UndisposedSpriteBatches());
+            Assert.Equal(0, driver.Undisposed<SpriteBatch>());
             driver.Press(Keys.X);
             driver.WaitFor<SceneOptionMenu>();
 

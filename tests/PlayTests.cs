@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using Belsatia;
 using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
@@ -112,6 +113,7 @@ namespace Belsatia.Tests
             driver.Press(Keys.Enter);
             driver.Press(Keys.Z);                           // the upper choice: back to the top menu
             driver.WaitFor<SceneTopMenu>();
+            Assert.Equal(0, driver.Undisposed<BasicEffect>());
         });
 
         [Fact]

@@ -200,6 +200,11 @@ namespace Belsatia
         /// </summary>
         public static void Release()
         {
+            m_instance.m_SoundBankBGM.Dispose();
+            m_instance.m_SoundBankSE.Dispose();
+            m_instance.m_WaveBankBGM.Dispose();
+            m_instance.m_WaveBankSE.Dispose();
+            m_instance.m_AudioEngine.Dispose();
             m_instance = null;
         }
     }

@@ -241,7 +241,14 @@ namespace Belsatia
             public bool IsVibration
             { 
                 get { return isVibration; } 
-                set { isVibration = value; } 
+                set
+                {
+                    isVibration = value;
+                    if (!isVibration)
+                    {
+                        GamePad.SetVibration(pPlayerID, 0.0f, 0.0f);
+                    }
+                }
             }
 
             public I_ButtonState START

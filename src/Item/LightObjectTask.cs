@@ -103,8 +103,8 @@ namespace Belsatia
         // ライトのポジションを変更する
         public void ChangeLightPos(eLightPosDirect lightPosDirect)
         {
-            Texture = m_texTbl[(int)GameData.Instance.LightDirect];
-            Pos = m_posTbl[(int)GameData.Instance.LightDirect];
+            Texture = m_texTbl[(int)lightPosDirect];
+            Pos = m_posTbl[(int)lightPosDirect];
             m_color.A = 0;
             m_isFade = true;
         }
